@@ -1,0 +1,7 @@
+namespace MobileFramework.Engine
+{
+    public class CancelToken
+    {
+        public bool Cancel { get; set; }
+    }
+}

@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using MobileFramework.Configuration.Designer;
+using MobileFramework.Log;
+using Xamarin.Forms;
+
+namespace MobileFramework.Engine.Service
+{
+    /// <summary>
+    /// Reference-counted loading overlay: each Show increments a counter and only one dialog exists
+    /// at a time; it closes when Hide brings the counter back to zero or is forced.
+    /// </summary>
+    public class LoadingDialogManager
+    {
+        private int progressOpenedCounter = 0;
+        private IProgressDialog lastProgressOpened = null;
+
+        private readonly ILogger logger = Logger.Instance;
+        private readonly IUserDialogs AcrUserDialogs = DependencyService.Get<IUserDialogs>();
+
+        public WaitingMaskType LightMask { get; set; }
+        public WaitingMaskType DarkMask { get; set; } = WaitingMaskType.Clear;
+
+        /// <summary>
+        /// In ghost mode Show still counts but opens nothing and returns the current dialog, which
+        /// may be null.
+        /// </summary>
+        public bool GhostMode { get; set; }
+
+        private readonly object syncLock = new object();
+
+        public void StartTasksWithWaiting(Task[] tasks, string message = null, bool interaction = false, System.Drawing.Color? backgroundcolor = null, System.Drawing.Color? foregroundColor = null)
+        {
+            StartTasksWithWaiting(tasks.ToList(),message, interaction, backgroundcolor, foregroundColor);
+        }
+
+        public void StartTasksWithWaiting(IList<Task> tasks, string message = null, bool interaction = false, System.Drawing.Color? backgroundcolor = null, System.Drawing.Color? foregroundColor = null)
+        {
+            Task parent = null;
+
+            // Disposing the returned dialog when the using block ends closes it right away,
+            // whatever the counter is.
+            using (Show(message, interaction, backgroundcolor, foregroundColor))
+            {
+                try
+                {
+                    parent = Task.WhenAll(tasks).ContinueWith(x =>
+                        {
+                            Hide();
+                        });
+                }
+                catch (Exception e)
+                {
+                    logger.Error(() => { return $"Error in StartTaskWithLoadingDialog internal task list{e.Message}"; }, e, true);
+                    Hide();
+                }
+            }
+
+            // Task.WhenAll and ContinueWith return tasks that are already scheduled, so Start here
+            // raises an exception that is not caught.
+            parent?.Start();
+        }
+
+        public async void StartTaskWithWaiting(Task task, string message = null, bool interaction = false, System.Drawing.Color? backgroundcolor = null, System.Drawing.Color? foregroundColor = null)
+        {
+            if (task == null) { return; }
+
+            using (Show(message, interaction, backgroundcolor, foregroundColor))
+            {
+                try
+                {
+                    // Hide runs whether the task succeeds or fails; the task's exception is then
+                    // read and logged, not rethrown.
+                    await task.ContinueWith(x =>
+                    {
+                        Hide();
+                    });
+
+                    if (task.Exception != null)
+                    {
+                        var exception = task.Exception.InnerException ?? task.Exception;
+                        logger.Error(() => { return $"Error in internal action: {exception.Message}"; }, exception, true);
+                    }
+                }
+                catch (Exception e)
+                {
+                    logger.Error(() => { return $"Error in StartTaskWithLoadingDialog internal task{e.Message}"; }, e, true);
+                    Hide();
+                }
+            }
+        }
+
+        public void StartTaskWithWaiting(Action action, string message = null, bool interaction = false, System.Drawing.Color? backgroundcolor = null, System.Drawing.Color? foregroundColor = null)
+        {
+            using (Show(message, interaction, backgroundcolor, foregroundColor))
+            {
+                try
+                {
+                    action.Invoke();
+                }
+                catch (Exception e)
+                {
+                    logger.Error(() => { return $"Error in StartTaskWithLoadingDialog internal action{e.Message}"; }, e, true);
+                    // On an exception Hide runs here and again in finally, so one Show is
+                    // decremented twice; the counter is clamped at zero.
+                    Hide();
+                }
+                finally
+                {
+                    Hide();
+                }
+            }
+        }
+
+        public IProgressDialog Show(string message = null, bool interaction = false,
+            System.Drawing.Color? backgroundcolor = null, System.Drawing.Color? foregroundColor = null)
+        {
+            lock (syncLock)
+            {
+                ++progressOpenedCounter;
+                logger.Debug(() => { return $"Loading dialog counter (+): {progressOpenedCounter}"; });
+
+                if (GhostMode)
+                {
+                    logger.Debug(() => { return $"Loading dialog is in ghost mode"; });
+                    return lastProgressOpened;
+                }
+
+                // Nested Shows reuse the first dialog, so the message and mask of later calls are
+                // ignored.
+                if (lastProgressOpened != null)
+                {
+                    // devo tenere in memoria il dialogo principale e non quello che viene
+                    // de-caricato successivamente come ultimo
+                    return lastProgressOpened;
+                }
+
+                if (message == null)
+                {
+                    message = Localization.I18n.Translate("LABEL_LOADING");
+                }
+
+                var cfg = new ProgressDialogConfig()
+                    .SetTitle(message);
+
+                if (interaction)
+                {
+                    cfg.SetMaskType(MaskType.None);
+                }
+                else
+                {
+                    // The enum values are cast straight across, so they must stay numerically
+                    // aligned with Acr.UserDialogs MaskType.
+                    if (MobileFramework.Configuration.Designer.DesignData.ActiveTheme == MobileFramework.Configuration.Design.Apparence.Dark)
+                    {
+                        cfg.SetMaskType((MaskType)DarkMask);
+                    }
+                    else
+                    {
+                        cfg.SetMaskType((MaskType)LightMask);
+                    }
+                }
+
+                AppEngine.BeginInvokeOnMainThread(() =>
+                {
+                   try
+                   {
+                      MobileFramework.Configuration.Designer.OnPlatform.Designer.SetupLoadingDialog(backgroundcolor, foregroundColor);
+                   }
+                   catch (Exception ex)
+                   {
+                        logger.Error(() => { return $"Error in SetupLoadingDialog for custom OS platform"; }, ex, false);
+                   }
+                });
+
+                // If the dialog cannot be created the counter stays incremented and the previous
+                // dialog, possibly null, is returned.
+                try
+                {
+                    var progressOpened = AcrUserDialogs.Progress(cfg);
+                    progressOpened.Show();
+
+                    lastProgressOpened = progressOpened;
+                }
+                catch (Exception e)
+                {
+                    logger.Error(() => { return $"Error in Show progress dialog page"; }, e, false);
+                }
+
+                return lastProgressOpened;
+            }
+        }
+
+        public void Hide(bool forceHide = false)
+        {
+            // Deferred close; it also resets the counter to zero on the main thread, dropping any
+            // Show made after the close was scheduled.
+            var hideAction = new Action(() =>
+            {
+                logger.Debug(() => { return $"Loading dialog is {(lastProgressOpened != null ? "OPENED" : "CLOSED")}, counter {progressOpenedCounter}, force {forceHide} => action close"; });
+
+                AppEngine.BeginInvokeOnMainThread(() =>
+                {
+                    try
+                    {
+                        logger.Info(() => { return $"Last progress opened: isShowing = {lastProgressOpened?.IsShowing}"; });
+
+                        lastProgressOpened?.Hide();
+                        logger.Info(() => { return $"Last progress hide"; });
+
+                        lastProgressOpened?.Dispose();
+                        logger.Info(() => { return $"Last progress disposed"; });
+                    }
+                    catch (Exception e)
+                    {
+                        logger.Error(() => { return $"Exception in hide loaded dialog"; }, e, false);
+                    }
+
+                    lastProgressOpened = null;
+                    progressOpenedCounter = 0;
+                });
+            });
+
+            // The counter is changed outside syncLock, so Hide is not serialized with Show.
+            --progressOpenedCounter;
+            logger.Debug(() => { return $"Hide loading dialog, counter (-): {progressOpenedCounter}"; });
+
+            if (forceHide)
+            {
+                progressOpenedCounter = 0;
+            }
+
+            if (progressOpenedCounter < 0)
+            {
+                progressOpenedCounter = 0;
+            }
+
+            // Example: two Shows and two Hides bring the counter to 0, and the close then runs
+            // after 100 ms.
+            if (lastProgressOpened != null && progressOpenedCounter == 0)
+            {
+                // Piccolo delay per evitare che gli events asincroni abbiamo atterrato prima
+                // di Hide il loading. Senza il delay si pu√≤ ritrovare il loading sollevato
+                AppEngine.AsyncAction(TimeSpan.FromMilliseconds(100), hideAction);
+            }
+        }
+    }
+}
