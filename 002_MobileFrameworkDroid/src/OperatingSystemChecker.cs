@@ -1,4 +1,5 @@
 using Android.OS;
+using MobileFramework.Design.Xamarin;
 using MobileFramework.OnPlatform;
 using Xamarin.Forms.Internals;
 

@@ -6,13 +6,11 @@ using MobileFramework.Engine;
 using MobileFramework.Engine.Authentication;
 using MobileFramework.Engine.Module;
 using MobileFramework.Engine.Picture;
-using MobileFramework.Engine.Value;
 using MobileFramework.Engine.Service;
 using MobileFramework.App.Loader;
 using MobileFramework.Localization;
 using MobileFramework.Core.StandardPage.FlyoutLayout;
-using MobileFramework.Engine.Authentication.DTO.LoginDTO;
-using MobileFramework.Engine.AppLink;
+using static MobileFramework.Engine.Authentication.DTO.LoginDTO;
 
 using Module.DataController;
 using Module.Core.Login;
@@ -22,10 +20,7 @@ using Module.Core.Privacy;
 using Module.Core.Info.Short;
 using Module.Core.Gate;
 using Xamarin.Forms.Xaml;
-using Module.Core.NewUser;
 using MobileFramework.Core;
-using MobileFramework.Core.Report;
-using MobileFramework.Model;
 
 namespace MobileApp
 {

@@ -4,7 +4,7 @@ using MobileFramework.App.Loader;
 using MobileFramework.Log;
 using MobileFramework.Configuration;
 using MobileFramework.Engine.Authentication;
-using MobileFramework.Engine.Authentication.DTO.LoginDTO;
+using static MobileFramework.Engine.Authentication.DTO.LoginDTO;
 using MobileFramework.Engine.Analytics;
 using MobileFramework.Engine.PushMessage;
 using MobileFramework.Engine.Module;
@@ -135,7 +135,7 @@ namespace MobileApp
 			// registering activity.
 			if(engine!=null && engine.AnalyticsManager!=null)
 			{
-				engine.AnalyticsManager.RegisterActivity(AnalyticsTraceTypes.ApplicationInBackground);
+				engine.AnalyticsManager.RegisterActivity(AnalyticsTraceTypes.AppInactive);
 				if(Config.ConfigData.Analytics.FlushOnSleep)
 				{
 					logger.Info(()=>$"Analytics data: sendBufferDataAsync in application sleep");
@@ -150,7 +150,7 @@ namespace MobileApp
 		{
 			AppEngine.IsBackground = false;
 			logger.Debug(()=>"App OnResume event");
-			AppEngine.Instance?.AnalyticsManager?.RegisterActivity(AnalyticsTraceTypes.ApplicationInForeground);
+			AppEngine.Instance?.AnalyticsManager?.RegisterActivity(AnalyticsTraceTypes.AppActive);
 			Designer.DesignData.ReadSystemTheme(true);
 		}
 	}

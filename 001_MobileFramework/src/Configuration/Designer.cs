@@ -1,5 +1,4 @@
 using MobileFramework.Log;
-using MobileFramework.Resources.Messages;
 using MobileFramework.Configuration.Design;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

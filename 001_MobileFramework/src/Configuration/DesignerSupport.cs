@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
-using static MobileFramework.Core.Converter.ConverterEnum;
 using Application = Xamarin.Forms.Application;
 
 namespace MobileFramework.Configuration

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using MobileFramework.Configuration;
 using MobileFramework.Core.ViewModel;
 using MobileFramework.Engine;
-using MobileFramework.Engine.Context;
 using MobileFramework.Engine.Module;
 using MobileFramework.Engine.Service;
 using MobileFramework.Extension;

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq.Expressions;
 using MobileFramework.Configuration;
 using MobileFramework.Engine;
-using MobileFramework.Engine.Context;
 using MobileFramework.Engine.Module;
 using MobileFramework.Engine.PushMessage;
 using MobileFramework.Engine.TypeEnum;

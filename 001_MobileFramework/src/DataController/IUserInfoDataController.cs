@@ -1,5 +1,5 @@
 using MobileFramework.Engine.Authentication;
-using MobileFramework.Engine.Authentication.DTO.LoginDTO;
+using static MobileFramework.Engine.Authentication.DTO.LoginDTO;
 using MobileFramework.Engine.Utility;
 using System;
 

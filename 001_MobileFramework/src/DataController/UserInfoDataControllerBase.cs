@@ -1,7 +1,7 @@
 using System;
 using MobileFramework.Engine;
 using MobileFramework.Engine.Authentication;
-using MobileFramework.Engine.Authentication.DTO.LoginDTO;
+using static MobileFramework.Engine.Authentication.DTO.LoginDTO;
 using MobileFramework.Engine.Utility;
 
 namespace MobileFramework.DataController
@@ -46,7 +46,7 @@ namespace MobileFramework.DataController
             userInfo.Phone = data.Phone;
             // Sex is not sent by the server, so it comes from the local preference and falls back
             // to MALE.
-            userInfo.Sex = AppEngine.Instance.DatabaseContextCollection.UserController.Preferences.Get<string>(
+            userInfo.Sex = AppEngine.Instance.DatabaseContextCollection.UserController.Preferences.Get(
                 UserInfoStandard.PREFERENCE_SEX, UserInfoStandard.MALE);
             userInfo.Add(UserInfoStandard.GROUP_CODE, data.GroupCode);
             userInfo.Add(UserInfoStandard.GROUP_MODE, data.GroupMode);

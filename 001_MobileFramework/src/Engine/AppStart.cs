@@ -4,7 +4,7 @@ using MobileFramework.Configuration;
 using MobileFramework.Core.Bootcamp;
 using MobileFramework.Core.StandardPage.FlyoutLayout;
 using MobileFramework.Engine.Authentication;
-using MobileFramework.Engine.Authentication.DTO.LoginDTO;
+using static MobileFramework.Engine.Authentication.DTO.LoginDTO;
 using MobileFramework.Engine.Module;
 using MobileFramework.Core.StandardPage.Settings;
 using MobileFramework.Engine.Analytics;

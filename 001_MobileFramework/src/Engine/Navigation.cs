@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using MobileFramework.Configuration.Config;
-using MobileFramework.Configuration.Connectivity;
-using MobileFramework.Configuration.Designer.OnPlatform;
+using MobileFramework.Configuration;
 using MobileFramework.Configuration.Module;
 using MobileFramework.Core;
 using MobileFramework.Core.StandardPage;
@@ -100,7 +98,7 @@ namespace MobileFramework.Engine
                 appEngine.AuthService.LoadUserInfo();
             }
 
-            if (ConfigData.Message.Active)
+            if (Config.ConfigData.Message.Active)
             {
                 // Stays null, so the same null delay goes to both the queued action and the fetch.
                 TimeSpan? delay = null;
@@ -277,7 +275,7 @@ namespace MobileFramework.Engine
                                 logger.Info(() => "Main page is not IconNavigationPage: trasformation");
 
                                 var nav = new CustomNavigationPage(page);
-                                Designer.SetupStatusBar(nav);
+                                Designer.OnPlatform.Designer.SetupStatusBar(nav);
                                 MainPage = nav;
                             }
                             else
@@ -361,7 +359,7 @@ namespace MobileFramework.Engine
                                             var oldPage = flyoutPage.Detail;
 
                                             var newNav = new CustomNavigationPage(page);
-                                            Designer.SetupStatusBar(newNav);
+                                            Designer.OnPlatform.Designer.SetupStatusBar(newNav);
                                             flyoutPage.Detail = newNav;
 
                                             // The old stack is cleared after 500 ms, so the detail
@@ -627,7 +625,7 @@ namespace MobileFramework.Engine
                 ModalPagesPipe.Insert(0, page);
 
                 var standardPage = new CustomNavigationPage(page);
-                Designer.SetupStatusBar(standardPage);
+                Designer.OnPlatform.Designer.SetupStatusBar(standardPage);
 
                 if (MainPage is CustomNavigationPage nav)
                 {

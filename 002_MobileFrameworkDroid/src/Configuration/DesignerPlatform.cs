@@ -3,6 +3,7 @@ using Android.OS;
 using Android.Views;
 using MobileFramework.Configuration;
 using MobileFramework.Configuration.Design;
+using MobileFramework.Design.Xamarin;
 using MobileFramework.Log;
 using Plugin.CurrentActivity;
 using System;
@@ -72,7 +73,7 @@ namespace MobileFramework.Droid.Configuration
                     switch (mode)
                     {
                         case UiMode.NightNo:
-                            return Task.FromResult(Apparence.White);
+                            return Task.FromResult(Apparence.Light);
                         case UiMode.NightYes:
                             return Task.FromResult(Apparence.Dark);
                         default:
@@ -82,12 +83,12 @@ namespace MobileFramework.Droid.Configuration
                 catch(Exception e)
                 {
                     Logger.Instance.Error(() => "Error in GetOperatingSystemTheme", e);
-                    return Task.FromResult(Apparence.White);
+                    return Task.FromResult(Apparence.Light);
                 }
             }
             else
             {
-                return Task.FromResult(Apparence.White);
+                return Task.FromResult(Apparence.Light);
             }
         }
 

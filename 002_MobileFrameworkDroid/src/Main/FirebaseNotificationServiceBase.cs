@@ -7,6 +7,7 @@ using Firebase.Messaging;
 using Java.Lang;
 using Java.Net;
 using MobileFramework.Configuration;
+using MobileFramework.Design.Xamarin;
 using MobileFramework.Droid.Log;
 using MobileFramework.Droid.Push;
 using MobileFramework.Engine;

@@ -6,7 +6,7 @@ using MobileFramework.Design.Xamarin;
 using MobileFramework.Droid.Push;
 using MobileFramework.Engine;
 using MobileFramework.Log;
-using MobileFramework.Repository;
+using MobileFramework.Engine.PushMessage;
 using Plugin.CurrentActivity;
 using System;
 using Xamarin.Forms.Platform.Android;

@@ -27,7 +27,7 @@ namespace MobileFramework.Droid.Main
         /// <param name="handle">Gestore delle chiamate principali del device</param>
         /// <param name="transer">Trasferiento delle chiamata dal device</param>
         /// <param name="scenario">Contesto di esecuzione dell'applicazione (se diverso da PRODUZIONE può uasre gli URL di altri ambienti)</param>
-        public MainApplicationBase(Type typeOfMainActivity, IntPtr handle, JniHandleOwnership transer, Scenario scenario = Scenario.PRODUZIONE) 
+        public MainApplicationBase(Type typeOfMainActivity, IntPtr handle, JniHandleOwnership transer, Scenario scenario = Scenario.Google) 
             : base(handle, transer)
         {
             // Runs in the JNI constructor, before OnCreate; only the Android logger is used, since

@@ -29,7 +29,7 @@ namespace MobileFramework.Droid.Main
         /// <summary>
         /// 
         /// </summary>
-        public SplashActivityBase() : this(mainActivity: ActivitySupport.Instance.MainActivityType) { }
+        public SplashActivityBase() : this(activity: ActivitySupport.Instance.MainActivityType) { }
         /// <summary>
         /// 
         /// </summary>

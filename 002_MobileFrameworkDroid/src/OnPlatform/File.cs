@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Graphics;
 using Android.OS;
 using AndroidX.Core.Content;
+using MobileFramework.Design.Xamarin;
 using MobileFramework.Droid;
 using MobileFramework.Engine.Service;
 using MobileFramework.Localization;

@@ -14,13 +14,13 @@ namespace MobileFramework.Droid.OnPlatform
     {
         public void Trace(string tag, Func<string> message)
         {
-            if (Configuration.Config.IsLocalhost)
+            if (MobileFramework.Configuration.Config.IsLocalhost)
                 Android.Util.Log.Info(tag, "[TRACE] " + (message?.Invoke()));
         }
 
         public void Debug(string tag, Func<string> message)
         {
-            if (Configuration.Config.IsDebug)
+            if (MobileFramework.Configuration.Config.IsDebug)
                 Android.Util.Log.Info(tag, "[DEBUG] " + (message?.Invoke()));
         }
 

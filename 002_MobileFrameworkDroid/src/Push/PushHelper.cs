@@ -7,6 +7,7 @@ using Firebase.Messaging;
 using MobileFramework.Droid.Push;
 using MobileFramework.Engine;
 using MobileFramework.Localization;
+using MobileFramework.Design.Xamarin;
 using Java.Net;
 using AndroidX.Core.App;
 using Plugin.CurrentActivity;
@@ -44,24 +45,24 @@ namespace MobileFramework.Droid.Push
         /// </summary>
         public bool IsGooglePlayServicesAvailable(Context context)
         {
-            Log.Logger.Instance.Info(() => "Checking Google Play Services for device");
+            MobileFramework.Log.Logger.Instance.Info(() => "Checking Google Play Services for device");
 
             int resultCode = GoogleApiAvailabilityLight.Instance.IsGooglePlayServicesAvailable(context);
             if (resultCode != ConnectionResult.Success)
             {
                 if (GoogleApiAvailabilityLight.Instance.IsUserResolvableError(resultCode))
                 {
-                    Log.Logger.Instance.Error(() => GoogleApiAvailabilityLight.Instance.GetErrorString(resultCode));
+                    MobileFramework.Log.Logger.Instance.Error(() => GoogleApiAvailabilityLight.Instance.GetErrorString(resultCode));
                 }
                 else
                 {
-                    Log.Logger.Instance.Error(() => "(Google Play Services) This device is not supported");
+                    MobileFramework.Log.Logger.Instance.Error(() => "(Google Play Services) This device is not supported");
                 }
                 return false;
             }
             else
             {
-                Log.Logger.Instance.Info(() => "Google Play Services is available.");
+                MobileFramework.Log.Logger.Instance.Info(() => "Google Play Services is available.");
                 return true;
             }
         }
@@ -70,23 +71,23 @@ namespace MobileFramework.Droid.Push
         /// only assigned here. The Azure settings are static, so a second call overwrites them for
         /// every caller.
         /// </summary>
-        public void ConfigureFirebirdServices(NotificationManager notificationManager, string title, Configuration.Data.ConfigDataAzureHub azureHub = null)
+        public void ConfigureFirebirdServices(NotificationManager notificationManager, string title, MobileFramework.Configuration.Data.ConfigDataAzureHub azureHub = null)
         {
             this.DefaultTitle = title;
             // An explicit azureHub argument takes precedence over the configured one. If both are
             // null, the Azure properties keep their previous values.
-            if (azureHub == null) azureHub = Configuration.Config.ConfigData.Message.AzureHub;
+            if (azureHub == null) azureHub = MobileFramework.Configuration.Config.ConfigData.Message.AzureHub;
             if (azureHub != null)
             {
-                Log.Logger.Instance.Info(() => "Push message use Azure Push Notification Hub");
+                MobileFramework.Log.Logger.Instance.Info(() => "Push message use Azure Push Notification Hub");
                 AzureHubUseServerRegistration = azureHub.UseServerRegistration;
                 if (AzureHubUseServerRegistration)
                 {
-                    Log.Logger.Instance.Info(() => "Use SERVER registation for Azure Push Notification Hub");
+                    MobileFramework.Log.Logger.Instance.Info(() => "Use SERVER registation for Azure Push Notification Hub");
                 }
                 else
                 {
-                    Log.Logger.Instance.Info(() => "Use CLIENT registation for Azure Push Notification Hub");
+                    MobileFramework.Log.Logger.Instance.Info(() => "Use CLIENT registation for Azure Push Notification Hub");
                     string HubEndpoint = azureHub.Endpoint;
                     string SasKeyValue = azureHub.AccessKey;
                     try
@@ -104,7 +105,7 @@ namespace MobileFramework.Droid.Push
             this.NotificationManager = notificationManager;
             this.NotificationChannels = new List<NotificationChannel>();
 
-            Log.Logger.Instance?.Debug(()=> "PushHelper configured");
+            MobileFramework.Log.Logger.Instance?.Debug(()=> "PushHelper configured");
         }
         #endregion
 
@@ -123,7 +124,7 @@ namespace MobileFramework.Droid.Push
         {
             // Returns null when push is disabled or on systems without notification channels
             // (before Android 8.0). Callers must accept a null channel.
-            if (!Configuration.Config.ConfigData.Message.PushEnabled)
+            if (!MobileFramework.Configuration.Config.ConfigData.Message.PushEnabled)
                 return null;
             if (OperatingSystemChecker.CheckSystemVersionInverse(BuildVersion.O8))
                 return null;
@@ -148,7 +149,7 @@ namespace MobileFramework.Droid.Push
         /// </summary>
         public void RegistertAzureHubAndNotifyTokenAsync(Context context, string token)
         {
-            if (!Configuration.Config.ConfigData.Message.PushEnabled) return;
+            if (!MobileFramework.Configuration.Config.ConfigData.Message.PushEnabled) return;
 
             AppEngine.AsyncAction(DELAY, () =>
             {
@@ -158,7 +159,7 @@ namespace MobileFramework.Droid.Push
                     if (appEngine.AppDeviceInfo == null || appEngine.PushMessageManager == null)
                     {
                         this.jumpCount += 1;
-                        Log.Logger.Instance?.Warn(() => "Retry with registration later (delay 1\")!");
+                        MobileFramework.Log.Logger.Instance?.Warn(() => "Retry with registration later (delay 1\")!");
                         // The recursive call schedules its own delayed action, so each retry waits
                         // DELAY twice before checking again.
                         AppEngine.AsyncAction(DELAY, () => { this.RegistertAzureHubAndNotifyTokenAsync(context, token); });
@@ -166,7 +167,7 @@ namespace MobileFramework.Droid.Push
                     }
                     else if(jumpCount > 0)
                     {
-                        Log.Logger.Instance?.Info(() => "Retry with registration for " + this.jumpCount.ToString() + "\"!");
+                        MobileFramework.Log.Logger.Instance?.Info(() => "Retry with registration for " + this.jumpCount.ToString() + "\"!");
                     }
 
 
@@ -193,7 +194,7 @@ namespace MobileFramework.Droid.Push
                             }
                             catch (Exception e)
                             {
-                                Log.Logger.Instance?.Action(log =>
+                                MobileFramework.Log.Logger.Instance?.Action(log =>
                                 {
                                     log.Error(() => "Error unregister previous hub: " + e.Message);
                                     var properties = new Dictionary<string, string> {
@@ -215,7 +216,7 @@ namespace MobileFramework.Droid.Push
                             }
                             catch (Exception e)
                             {
-                                Log.Logger.Instance?.Action(log =>
+                                MobileFramework.Log.Logger.Instance?.Action(log =>
                                 {
                                     log.Error(() => "Error register hub: " + e.Message);
                                     var properties = new Dictionary<string, string> {
@@ -239,7 +240,7 @@ namespace MobileFramework.Droid.Push
                 }
                 catch (Exception e)
                 {
-                    Log.Logger.Instance?.Action(log =>
+                    MobileFramework.Log.Logger.Instance?.Action(log =>
                     {
                         var properties = new Dictionary<string, string> {
                                         { "registrationId", token },
@@ -259,7 +260,7 @@ namespace MobileFramework.Droid.Push
         /// </summary>
         public void RegistertHuaweiMessageServiceAndNotifyTokenAsync(Android.App.Activity context, string token)
         {
-            if (!Configuration.Config.ConfigData.Message.PushEnabled) return;
+            if (!MobileFramework.Configuration.Config.ConfigData.Message.PushEnabled) return;
 
             AppEngine.AsyncAction(DELAY, () =>
             {
@@ -269,13 +270,13 @@ namespace MobileFramework.Droid.Push
                     if (appEngine.AppDeviceInfo == null || appEngine.PushMessageManager == null)
                     {
                         this.jumpCount += 1;
-                        Log.Logger.Instance?.Warn(() => "Retry with registration later (delay 1\")!");
+                        MobileFramework.Log.Logger.Instance?.Warn(() => "Retry with registration later (delay 1\")!");
                         AppEngine.AsyncAction(DELAY, () => { this.RegistertHuaweiMessageServiceAndNotifyTokenAsync(context, token); });
                         return;
                     }
                     else if (jumpCount > 0)
                     {
-                        Log.Logger.Instance?.Info(() => "Retry with registration for " + this.jumpCount.ToString() + "\"!");
+                        MobileFramework.Log.Logger.Instance?.Info(() => "Retry with registration for " + this.jumpCount.ToString() + "\"!");
                     }
 
                     var pushMessageManager = appEngine.PushMessageManager;
@@ -288,7 +289,7 @@ namespace MobileFramework.Droid.Push
                 }
                 catch (Exception e)
                 {
-                    Log.Logger.Instance?.Action(log =>
+                    MobileFramework.Log.Logger.Instance?.Action(log =>
                     {
                         var properties = new Dictionary<string, string> {
                                         { "registrationId", token }
@@ -351,11 +352,11 @@ namespace MobileFramework.Droid.Push
                 // and not shown.
                 if (this.SemaforoNotifichePopup)
                 {
-                    Log.Logger.Instance?.Warn(() => $"Push message alert is just open (or app in background):\nTitle = '{payload?.Alert.Title}'\nBody =  '{payload?.Alert.Body}'");
+                    MobileFramework.Log.Logger.Instance?.Warn(() => $"Push message alert is just open (or app in background):\nTitle = '{payload?.Alert.Title}'\nBody =  '{payload?.Alert.Body}'");
                     return;
                 }
                 this.SemaforoNotifichePopup = true;
-                Log.Logger.Instance?.Debug(() => $"Alert push message!");
+                MobileFramework.Log.Logger.Instance?.Debug(() => $"Alert push message!");
                 Engine.Service.DialogService.Instance.Alert(payload.Alert.Title, payload.Alert.Body, I18n.Translate("BUTTON_CLOSE"), () =>
                 {
                     this.SemaforoNotifichePopup = false;

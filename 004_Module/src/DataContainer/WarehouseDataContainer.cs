@@ -1,5 +1,5 @@
 using Module.DTO;
-using MobileFramework.Configuration.Config;
+using MobileFramework.Configuration;
 using MobileFramework.DataContainer;
 using MobileFramework.Engine.Utility;
 using MobileFramework.Http.Output.DTO;
@@ -29,7 +29,7 @@ namespace Module.DataContainer
         protected override System.Action<ActionChainController, IContainerFilter> LoaderActionController => ((ActionChainController controller, IContainerFilter filter) =>
         {
             // The endpoint is resolved by name from configuration, not a fixed URL.
-            var url = ConfigData.Server.WebApi.BuildUrl("Gate.WarehouseList");
+            var url = Config.ConfigData.Server.WebApi.BuildUrl("Gate.WarehouseList");
             var list = base.appEngine.HttpRequest<WarehouseDTO.ListOutputDTO>(url);
 
             // Completion runs in the callback, so the controller is signalled only after the

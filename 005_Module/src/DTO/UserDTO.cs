@@ -1,6 +1,6 @@
 namespace Module.DTO
 {
-    using MobileFramework.Engine.Authentication.DTO.LoginDTO;
+    using static MobileFramework.Engine.Authentication.DTO.LoginDTO;
     using MobileFramework.Engine.Authentication;
     using MobileFramework.Http.Output.DTO;
     using System;

@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using Designer;
+using static MobileFramework.Configuration.Designer;
 using Xamarin.Forms;
 using Newtonsoft.Json;
 using Xamarin.Forms.Internals;

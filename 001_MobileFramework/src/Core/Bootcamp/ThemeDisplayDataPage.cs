@@ -5,7 +5,6 @@ using MobileFramework.Core.ViewModel;
 
 namespace MobileFramework.Core.Bootcamp
 {
-    [XamlFilePath("Core\\Bootcamp\\Theme\\ROOT\\DisplayData\\ThemeDisplayDataPage.xaml")]
     public partial class ThemeDisplayDataPage : ContentPageEngine
     {
         public readonly ThemeDisplayDataViewModel vm;

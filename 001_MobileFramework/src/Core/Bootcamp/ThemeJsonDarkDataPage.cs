@@ -12,7 +12,6 @@ using static MobileFramework.Engine.AppEngine;
 
 namespace MobileFramework.Core.Bootcamp
 {
-    [XamlFilePath("Core\\Bootcamp\\Theme\\ROOT\\JsonData\\ThemeJsonDarkDataPage.xaml")]
     public partial class ThemeJsonDarkDataPage : ContentPageEngine
     {
         /// <summary>

@@ -11,7 +11,6 @@ using static MobileFramework.Engine.AppEngine;
 
 namespace MobileFramework.Core.Bootcamp
 {
-    [XamlFilePath("Core\\Bootcamp\\Theme\\ROOT\\JsonData\\ThemeJsonLightDataPage.xaml")]
     public partial class ThemeJsonLightDataPage : ContentPageEngine
     {
         /// <summary>

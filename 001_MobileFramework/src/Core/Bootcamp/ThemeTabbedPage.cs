@@ -4,14 +4,12 @@ using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 
 using MobileFramework.Engine.Utility;
-using MobileFramework.Engine.Runtime;
 using MobileFramework.Engine.Service;
 using MobileFramework.Resources;
 
 namespace MobileFramework.Core.Bootcamp
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Core\\Bootcamp\\Theme\\ROOT\\ThemeTabbedPage.xaml")]
     public partial class ThemeTabbedPage : TabbedPageEngine
     {
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using MobileFramework.Engine;
-using MobileFramework.Model.Common;
 using MobileFramework.Utility;
 using Xamarin.Forms;
 

@@ -1,4 +1,3 @@
-using MobileFramework.Engine.Controls;
 using Xamarin.Forms;
 
 namespace MobileFramework.Core.Renderer

@@ -3,7 +3,6 @@ using MobileFramework.Database.Controller;
 using MobileFramework.Database.Entity.v2;
 using MobileFramework.Database.EntityService;
 using MobileFramework.Database.EntityService.Preferences;
-using MobileFramework.Database.Manager;
 
 using System;
 

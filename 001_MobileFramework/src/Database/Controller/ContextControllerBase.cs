@@ -173,7 +173,7 @@ namespace MobileFramework.Database.Controller
             }
             catch (Exception ex)
             {
-                logger.Error(() => "Error in create context, type of " + typeOfDbContext.Name, ex, sendReport: false);
+                logger.Error(() => "Error in create context, type of " + typeOfDbContext.Name, ex, showDialogIfDebug: false);
                 throw ex;
             }
         }
@@ -226,7 +226,7 @@ namespace MobileFramework.Database.Controller
             {
                 logger.Action(log =>
                 {
-                    log.Error(() => $"[NewEntityService] Error: type '{classType.Name}'", ex, sendReport: false);
+                    log.Error(() => $"[NewEntityService] Error: type '{classType.Name}'", ex, showDialogIfDebug: false);
                     log.TrackAzureError(() => $"[NewEntityService] Error: type '{classType.Name}'", ex);
                 });
                 throw ex;

@@ -1,6 +1,6 @@
 using MobileFramework.Database.Controller;
 using MobileFramework.Database.Entity.v2;
-using MobileFramework.Engine.PushMessage.DTO.GetMessagesDTO;
+using static MobileFramework.Engine.PushMessage.DTO.GetMessagesDTO;
 using MobileFramework.Utility;
 
 namespace MobileFramework.Database.EntityService;

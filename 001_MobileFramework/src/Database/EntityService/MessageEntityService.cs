@@ -4,7 +4,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using MobileFramework.Database.Controller;
 using MobileFramework.Database.Entity.v2;
-using MobileFramework.Engine.PushMessage.DTO.GetMessagesDTO;
+using static MobileFramework.Engine.PushMessage.DTO.GetMessagesDTO;
 using MobileFramework.Utility;
 
 namespace MobileFramework.Database.EntityService

@@ -39,7 +39,7 @@ namespace MobileFramework.Engine.Authentication
         /// </summary>
         private List<MobileMenuNode> ParseRS3Node(List<LoginDTO.RS3MenuNode> nodeList, int level = 0)
         {
-            Log.Logger.Instance.Debug(() => "Parsing menu level " + level);
+            MobileFramework.Log.Logger.Instance.Debug(() => "Parsing menu level " + level);
             var listwrapper = new List<MobileMenuNode>();
             if (nodeList != null)
             {

@@ -1,11 +1,10 @@
 using MobileFramework.Configuration;
 using MobileFramework.Database.EntityService;
 using MobileFramework.DataController;
-using MobileFramework.Date;
 using MobileFramework.Engine.Analytics;
-using MobileFramework.Engine.Authentication.DTO.ChangePasswordDTO;
-using MobileFramework.Engine.Authentication.DTO.LoginDTO;
-using MobileFramework.Engine.Authentication.DTO.VerifyTokenDTO;
+using static MobileFramework.Engine.Authentication.DTO.ChangePasswordDTO;
+using static MobileFramework.Engine.Authentication.DTO.LoginDTO;
+using static MobileFramework.Engine.Authentication.DTO.VerifyTokenDTO;
 using MobileFramework.Engine.Module;
 using MobileFramework.Engine.Service;
 using MobileFramework.Engine.Utility;
@@ -258,7 +257,7 @@ namespace MobileFramework.Engine.Authentication
             {
                 if (IsAuthenticated)
                 {
-                    _ = DialogService.Instance.Loading.StartTaskWithWaiting(InnerValidateAccessTokenAndNavigateAsync());
+                    DialogService.Instance.Loading.StartTaskWithWaiting(InnerValidateAccessTokenAndNavigateAsync());
                 }
                 else
                 {
@@ -618,7 +617,7 @@ namespace MobileFramework.Engine.Authentication
 
             var request = appEngine.HttpRequest<VerifyTokenOutputDTO>(Config.ConfigData.Server.WebApi.System.SessionVerify);
             request.CheckAuthorizedFailed = false;
-            _ = DialogService.Instance.Loading.StartTaskWithWaiting(request.DoGetAsync((result) =>
+            DialogService.Instance.Loading.StartTaskWithWaiting(request.DoGetAsync((result) =>
             {
                 if (result.IsValid)
                 {
@@ -768,7 +767,7 @@ namespace MobileFramework.Engine.Authentication
 
             var request = appEngine.HttpRequest<ChangePasswordOutputDTO>(Config.ConfigData.Server.WebApi.System.UpdatePassword);
             request.CheckAuthorizedFailed = false;
-            _ = DialogService.Instance.Loading.StartTaskWithWaiting(request.DoPostAsync(data, (result) =>
+            DialogService.Instance.Loading.StartTaskWithWaiting(request.DoPostAsync(data, (result) =>
 
             {
                 // A missing response body counts as failure. A missing UpdatePasswordResponse

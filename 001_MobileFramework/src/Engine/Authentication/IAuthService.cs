@@ -1,4 +1,4 @@
-using MobileFramework.Engine.Authentication.DTO.LoginDTO;
+using static MobileFramework.Engine.Authentication.DTO.LoginDTO;
 using MobileFramework.Engine.Utility;
 using MobileFramework.Http.Authenticator;
 using System;

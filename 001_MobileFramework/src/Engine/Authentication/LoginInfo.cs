@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using MobileFramework.Configuration;
 using MobileFramework.Database.Controller;
 using MobileFramework.Database.Entity.v2;
-using MobileFramework.Http.ApiManager;
 
 namespace MobileFramework.Engine.Authentication
 {

@@ -8,7 +8,6 @@ using MobileFramework.Core.Renderer;
 using MobileFramework.Engine.Service;
 using MobileFramework.Core.StandardPage;
 using MobileFramework.OnPlatform;
-using MobileFramework.Engine.Notification;
 using MobileFramework.Localization;
 using MobileFramework.Log;
 

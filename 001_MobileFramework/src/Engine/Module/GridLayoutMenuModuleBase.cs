@@ -23,7 +23,7 @@ namespace MobileFramework.Engine.Module
 			if (localization != null)
 			{
 				I18n.UpdateLocalLocalizationCoordinateOnAppearing(localization);
-				Log.Logger.Instance.Info(() => "Changed local localization coordinate to {" + TranslateExtension.LocalLocalizationCoordinate + "}");
+				MobileFramework.Log.Logger.Instance.Info(() => "Changed local localization coordinate to {" + TranslateExtension.LocalLocalizationCoordinate + "}");
 			}
 		}
 		/// <summary>

@@ -1,5 +1,4 @@
 using MobileFramework.Log;
-using MobileFramework.Service;
 using System.Linq;
 
 namespace MobileFramework.Engine.Module

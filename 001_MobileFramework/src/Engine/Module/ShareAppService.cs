@@ -2,7 +2,6 @@ using System;
 using MobileFramework.Core;
 using MobileFramework.Core.StandardPage;
 using MobileFramework.Core.ViewModel;
-using MobileFramework.Engine.Buildable;
 using MobileFramework.Engine.Module;
 using MobileFramework.Engine.Utility;
 using MobileFramework.Localization;

@@ -1,4 +1,4 @@
-using MobileFramework.Configuration.Designer;
+using static MobileFramework.Configuration.Designer;
 using Xamarin.Forms;
 
 namespace MobileFramework.Engine.Picture

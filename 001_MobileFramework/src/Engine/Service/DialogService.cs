@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using MobileFramework.Localization;
-using MobileFramework.Engine.Default;
 using MobileFramework.Log;
 using System;
 using System.Collections.Generic;
@@ -9,7 +8,7 @@ using System.Threading;
 using Xamarin.Forms;
 using MobileFramework.Configuration;
 using Xamarin.Essentials;
-using MobileFramework.Configuration.Designer;
+using static MobileFramework.Configuration.Designer;
 
 namespace MobileFramework.Engine.Service
 {

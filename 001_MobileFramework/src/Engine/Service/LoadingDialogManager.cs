@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using MobileFramework.Configuration.Designer;
+using static MobileFramework.Configuration.Designer;
 using MobileFramework.Log;
 using Xamarin.Forms;
 

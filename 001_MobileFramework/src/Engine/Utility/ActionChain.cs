@@ -13,7 +13,7 @@ namespace MobileFramework.Engine.Utility
     public class ActionChain
     {
         #region Action control
-        private readonly Log.ILogger logger = Log.Logger.Instance;
+        private readonly MobileFramework.Log.ILogger logger = MobileFramework.Log.Logger.Instance;
         #endregion
 
         #region Properties
@@ -213,25 +213,25 @@ namespace MobileFramework.Engine.Utility
 
         public void ActionCompleted()
         {
-            Log.Logger.Instance.Info(() => "Action in chain #" + Index + " completed");
+            MobileFramework.Log.Logger.Instance.Info(() => "Action in chain #" + Index + " completed");
             chain.ActionFinish(true, null);
         }
 
         public void ActionCompletedAndStopChain()
         {
-            Log.Logger.Instance.Info(() => "Action in chain #" + Index + " completed and stop chain!");
+            MobileFramework.Log.Logger.Instance.Info(() => "Action in chain #" + Index + " completed and stop chain!");
             chain.ActionFinish(false, null);
         }
 
         public void ActionCompletedWithError(string message, Exception exception = null)
         {
-            Log.Logger.Instance.Error(() => "Action in chain #" + Index + " in error");
+            MobileFramework.Log.Logger.Instance.Error(() => "Action in chain #" + Index + " in error");
             chain.ActionFinish(true, new ActionChainError(Index, message, exception));
         }
 
         public void ActionCompletedWithErrorAndStopChain(string message, Exception exception = null)
         {
-            Log.Logger.Instance.Error(() => "Action in chain #" + Index + " in error and stop chain");
+            MobileFramework.Log.Logger.Instance.Error(() => "Action in chain #" + Index + " in error and stop chain");
             chain.ActionFinish(false, new ActionChainError(Index, message, exception));
         }
     }

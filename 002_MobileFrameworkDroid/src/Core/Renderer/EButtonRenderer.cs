@@ -1,5 +1,4 @@
-using MobileFramework.Configuration.Designer;
-using MobileFramework.Configuration.Designer.Support;
+using MobileFramework.Core.Utility.Designer;
 using MobileFramework.Core.Renderer;
 using Android.Widget;
 using Android.Content;
@@ -54,7 +53,7 @@ namespace MobileFramework.Droid.Core.Renderer
                 return;
             if (el.Designer != null)
             {
-                ButtonDesigner.ApplyShapeSize(el, el.Designer, el.DesignerSize, el.DesignerShape, true);
+                ButtonDesigner.Instance.ApplyShapeSize(el, el.Designer, el.DesignerSize, el.DesignerShape, true);
                 SetColors();
             }
         }
@@ -66,7 +65,7 @@ namespace MobileFramework.Droid.Core.Renderer
                 return;
             // The designer computes the colors first; the Forms TextColor is then copied onto the
             // native control because the native text color is not set otherwise.
-            ButtonDesigner.ApplyColor(Element.IsEnabled, el, el.Designer, el.DesignerSize, true);
+            ButtonDesigner.Instance.ApplyColor(Element.IsEnabled, el, el.Designer, el.DesignerSize, true);
             Control.SetTextColor(el.TextColor.ToAndroid());
         }
     }

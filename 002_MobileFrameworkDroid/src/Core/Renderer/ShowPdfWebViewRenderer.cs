@@ -37,11 +37,11 @@ namespace MobileFramework.Droid.Core.Renderer
 
                 // Adapt route
                 string doc = null;
-                if (element.UriType == UriType.UriWithFilePrefix)
+                if (element.UriType == UriType.File)
                 {
                     doc = string.Format("file:///{0}", element.Uri);
                 }
-                else if (element.UriType == UriType.RemoteUrl)
+                else if (element.UriType == UriType.Uri)
                 {
                     doc = element.Uri;
                 }
@@ -52,7 +52,7 @@ namespace MobileFramework.Droid.Core.Renderer
 
                 // load pdfjs for android native rendering; cross-origin access from file URLs is only needed for remote documents
                 Control.Settings.AllowFileAccessFromFileURLs = true;
-                Control.Settings.AllowUniversalAccessFromFileURLs = element.UriType == UriType.RemoteUrl;
+                Control.Settings.AllowUniversalAccessFromFileURLs = element.UriType == UriType.Uri;
                 Control.LoadUrl(string.Format("file:///android_asset/pdfjs/web/viewer.html?file={0}", System.Uri.EscapeDataString(doc)));
             }
         }

@@ -1,6 +1,5 @@
 using MobileFramework.Configuration;
-using MobileFramework.Configuration.Designer;
-using MobileFramework.Engine.Abstract;
+using static MobileFramework.Configuration.Designer;
 using Xamarin.Forms;
 
 namespace Module.Core.Login

@@ -1,9 +1,7 @@
 using MobileFramework.Configuration;
-using MobileFramework.Core.StandardPage.Form;
 using MobileFramework.Engine.Module;
 using MobileFramework.Localization;
 using Xamarin.Forms;
-using Src.Services.Api.Modules.Profile;
 using MobileFramework.Engine.Service;
 
 namespace Module.Core.Login

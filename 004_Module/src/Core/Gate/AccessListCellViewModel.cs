@@ -1,6 +1,4 @@
 using MobileFramework.Core.Utility;
-using MobileFramework.Data;
-using Module.Core.Maintenance;
 using Module.Database.Entity.v1;
 using Xamarin.Forms;
 

@@ -1,7 +1,6 @@
 using System;
 using MobileFramework.Engine.Service;
 using MobileFramework.Localization;
-using MobileFramework.UserInterface;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,7 @@
 using Module.Database.Controller;
 using Module.Database.Entity.v1;
 using Module.Database.EntityService;
-using Module.DTO.GateDTO;
+using static Module.DTO.GateDTO;
 using MobileFramework.Configuration;
 using MobileFramework.Core.ViewModel;
 using MobileFramework.Database.Controller;

@@ -1,5 +1,5 @@
 using Module.DataContainer;
-using Module.DTO.WarehouseDTO;
+using static Module.DTO.WarehouseDTO;
 using MobileFramework.Engine.PageNavigation;
 using MobileFramework.Engine.Utility;
 using MobileFramework.Core;

@@ -1,5 +1,5 @@
 using MobileFramework.Core.ViewModel;
-using Module.DTO.GateDTO;
+using static Module.DTO.GateDTO;
 using Xamarin.Forms;
 using MobileFramework.Core.Utility.Binder;
 using Module.DTO;
@@ -9,7 +9,6 @@ using Module.DataContainer;
 using MobileFramework.Engine.Service;
 using MobileFramework.Validate;
 using MobileFramework.Configuration;
-using MobileFramework.Extensor;
 using MobileFramework.Engine.Utility;
 using Module.Database.Controller;
 using MobileFramework.Database.Controller;

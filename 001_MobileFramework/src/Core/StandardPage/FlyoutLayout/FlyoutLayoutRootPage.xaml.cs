@@ -1,6 +1,6 @@
 using System;
 using MobileFramework.Configuration;
-using MobileFramework.Configuration.Designer.OnPlatform;
+using FlyoutPage = Xamarin.Forms.FlyoutPage;
 using MobileFramework.Core.Utility;
 using MobileFramework.Engine;
 using MobileFramework.Engine.Module;
@@ -49,7 +49,7 @@ namespace MobileFramework.Core.StandardPage.FlyoutLayout
             if (AppPlatform.Android)
             {
                 workaroundLollipop = !DeviceService.Instance.Check.CheckSystemVersion(23);
-                Log.Logger.Instance.Warn(() => "Set workaround Lollipop = true");
+                MobileFramework.Log.Logger.Instance.Warn(() => "Set workaround Lollipop = true");
             }
 
             // Flyout and Detail are built after workaroundLollipop is known, because GetDetailPage
@@ -114,7 +114,7 @@ namespace MobileFramework.Core.StandardPage.FlyoutLayout
             if (workaroundLollipop)
             {
                 var empty = new CustomNavigationPage();
-                empty.SetupStatusBar();
+                Designer.OnPlatform.Designer.SetupStatusBar(empty);
                 return empty;
             }
 
@@ -122,7 +122,7 @@ namespace MobileFramework.Core.StandardPage.FlyoutLayout
             // bar setup.
             var module = AppEngine.Instance.ModuleMapping.GetModule(options.FirstDetailService.Name);
             var page = new CustomNavigationPage(module.OpenRootPage());
-            page.SetupStatusBar();
+            Designer.OnPlatform.Designer.SetupStatusBar(page);
             return page;
         }
 

@@ -1,5 +1,5 @@
 using MobileFramework.Configuration;
-using MobileFramework.Configuration.Designer;
+using static MobileFramework.Configuration.Designer;
 using MobileFramework.Core.Utility;
 using MobileFramework.Engine;
 using MobileFramework.Engine.Picture;

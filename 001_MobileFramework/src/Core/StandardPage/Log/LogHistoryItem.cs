@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using MobileFramework.Database.Entity.v2;
 using MobileFramework.Core.Utility.ListView;
 using MobileFramework.Log;
-using MobileFramework.Service.Notification;
 using Xamarin.Forms;
 namespace MobileFramework.Core.StandardPage.Log
 {

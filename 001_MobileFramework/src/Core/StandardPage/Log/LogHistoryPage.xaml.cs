@@ -7,8 +7,6 @@ using MobileFramework.Configuration;
 using MobileFramework.Core.ViewModel;
 using MobileFramework.Database;
 using MobileFramework.Database.Entity.v2;
-using MobileFramework.Service.Notification;
-using MobileFramework.Service.Notification.Notify;
 using MobileFramework.Localization;
 
 namespace MobileFramework.Core.StandardPage.Log

@@ -1,16 +1,12 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Device = Xamarin.Forms.Device;
-using MobileFramework.Plugins.SQLite.Interfaces;
 using MobileFramework.Database;
 using MobileFramework.Configuration;
-using MobileFramework.Service.Notification.Notify;
 using Xamarin.Essentials;
 using MobileFramework.Core.Utility.ListView;
 using MobileFramework.Core.ViewModel;
-using MobileFramework.Plugins.SQLite;
 using MobileFramework.Database.Entity.v2;
-using MobileFramework.Database.WorkerDB.v2;
 using MobileFramework.Log;
 
 namespace MobileFramework.Core.StandardPage.Log

@@ -1,6 +1,5 @@
 using MobileFramework.Configuration;
 using MobileFramework.Configuration.Design;
-using MobileFramework.Configuration.Layouts;
 using MobileFramework.Engine.Authentication;
 using MobileFramework.Engine.Module;
 using MobileFramework.Localization;

@@ -1,5 +1,4 @@
-using MobileFramework.Common;
-using MobileFramework.Configuration.Config;
+using MobileFramework.Configuration;
 using MobileFramework.Configuration.Design;
 using MobileFramework.Core.ViewModel;
 using MobileFramework.Engine.Service;
@@ -9,8 +8,6 @@ using MobileFramework.Http.Output.DTO;
 using MobileFramework.Localization;
 using Xamarin.Forms;
 using static MobileFramework.Engine.Authentication.DTO.RecoveryPasswordDTO;
-using MobileFramework.Integrations.Log;
-using MobileFramework.Core.Page;
 
 namespace MobileFramework.Core.StandardPage.Password
 {

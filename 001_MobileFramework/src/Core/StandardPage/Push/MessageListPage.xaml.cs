@@ -1,9 +1,7 @@
 using MobileFramework.Configuration;
 using MobileFramework.Core.Utility.ListView;
-using MobileFramework.Core.Utility.Structure;
 using MobileFramework.Database.Entity;
 using MobileFramework.Database.Entity.v2;
-using MobileFramework.Language;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 using Command = Xamarin.Forms.Command;

@@ -1,7 +1,6 @@
 using MobileFramework.Configuration;
 using MobileFramework.Configuration.Design;
 using MobileFramework.Core.Renderer;
-using MobileFramework.Core.View;
 using MobileFramework.Localization;
 
 using Xamarin.Forms;

@@ -1,5 +1,4 @@
 using System;
-using MobileFramework.Core.View;
 using Xamarin.Forms;
 using MobileFramework.Database.EntityService;
 using MobileFramework.Engine;
@@ -46,14 +45,14 @@ namespace MobileFramework.Core.StandardPage.Settings{
             get{
                 return BindedCommand(() => {
                     try{
-                        appEngine.DatabaseContextCollection.AppController.DictionaryContext<IAppDictionaryEntityService>(service => {
+                        appEngine.DatabaseContextCollection.AppController.DictionaryContext(service => {
                             service.ResetAllLastUpdate();
                         });
                         IsCacheResetLastUpdateButtonEnabled = false;
                         IsCacheResetLastUpdateFakeButtonEnabled = true;
                     }
                     catch (Exception exception){
-                        Log.Logger.Instance.Error(() => { return "Error in cache reset"; }, exception);
+                        MobileFramework.Log.Logger.Instance.Error(() => { return "Error in cache reset"; }, exception);
                         DialogService.Instance.Alert(Title, I18n.Translate("MESSAGE_RESET_CACHE_EXCEPTION"));
                     }
                 });

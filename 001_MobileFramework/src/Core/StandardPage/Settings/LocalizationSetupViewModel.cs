@@ -80,10 +80,10 @@ namespace MobileFramework.Core.StandardPage.Settings
 
                     DialogService.Instance.Confirm(
                         title: I18n.Translate("TITLE_SETTINGS_LOCALIZATION"),
-                        body: I18n.Translate("MESSAGE_LOCALIZATION_APP_KILL_CONFIRM"),
-                        positiveButtonText: I18n.Translate("BUTTON_CONFIRM"),
-                        negativeButtonText: I18n.Translate("BUTTON_NO_THANKS"),
-                        okAction: (confirm) =>
+                        message: I18n.Translate("MESSAGE_LOCALIZATION_APP_KILL_CONFIRM"),
+                        buttonOk: I18n.Translate("BUTTON_CONFIRM"),
+                        buttonCancel: I18n.Translate("BUTTON_NO_THANKS"),
+                        action: (confirm) =>
                         {
                             // Declining puts back the culture read before the change, so the
                             // locale set for the dialog text never outlives the dialog.

@@ -1,5 +1,4 @@
 using MobileFramework.Configuration;
-using MobileFramework.Core.Enums;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using MobileFramework.Configuration.Design;
-using MobileFramework.Configuration.Designer;
-using MobileFramework.Core.StandardPage.Settings.ViewModel;
+using MobileFramework.Configuration;
 using MobileFramework.Core.Utility;
 using MobileFramework.Core.Utility.Binder;
 using MobileFramework.Core.ViewModel;
@@ -40,18 +39,18 @@ namespace MobileFramework.Core.StandardPage.Settings
                 {
                     // The enum's integer value is both the stored ThemeId and the suffix of its
                     // translation key, so each theme needs a matching "THEME_" key.
-                    ThemeId = (int) Apparence.Claire,
-                    Description = I18n.Translate("THEME_" + (int) Apparence.Claire)
+                    ThemeId = (int) Apparence.Light,
+                    Description = I18n.Translate("THEME_" + (int) Apparence.Light)
                 },
                 new ThemeSetupDTO.ThemeValueDTO
                 {
-                    ThemeId = (int) Apparence.Sombre,
-                    Description = I18n.Translate("THEME_" + (int) Apparence.Sombre)
+                    ThemeId = (int) Apparence.Dark,
+                    Description = I18n.Translate("THEME_" + (int) Apparence.Dark)
                 },
                 new ThemeSetupDTO.ThemeValueDTO
                 {
-                    ThemeId = (int) Apparence.GhostInTheShell,
-                    Description = I18n.Translate("THEME_" + (int) Apparence.GhostInTheShell)
+                    ThemeId = (int) Apparence.System,
+                    Description = I18n.Translate("THEME_" + (int) Apparence.System)
                 }
             };
 
@@ -65,13 +64,13 @@ namespace MobileFramework.Core.StandardPage.Settings
                     TextCancel = I18n.Translate("BUTTON_CLOSE"),
                     DataList = data,
                     ItemDescription = x => x.Description,
-                    OnSelectAsync = x => DesignData.ChangeUserTheme((Apparence) x.ThemeId, true)
+                    OnSelectAsync = x => Designer.DesignData.ChangeUserTheme((Apparence) x.ThemeId, true)
                 };
 
             // Marks the saved user theme as the current pick so the list opens on it; the false
             // argument is passed through as given. If the saved theme matches none of the three
             // entries, nothing is preselected.
-            AspectOptions.Default(x => x.ThemeId == (int) DesignData.UserTheme, false);
+            AspectOptions.Default(x => x.ThemeId == (int) Designer.DesignData.UserTheme, false);
         }
 
         public override void OnAppearingAction()

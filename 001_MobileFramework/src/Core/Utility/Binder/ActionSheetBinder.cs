@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Acr.UserDialogs;
 using MobileFramework.Core.ViewModel;
-using MobileFramework.CoreExtension;
 using MobileFramework.DataContainer;
 using MobileFramework.Engine;
 using MobileFramework.Engine.Service;

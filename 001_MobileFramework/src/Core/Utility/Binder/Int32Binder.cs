@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using MobileFramework.Core.Logging;
 using MobileFramework.Core.ViewModel;
 
 namespace MobileFramework.Core.Utility.Binder

@@ -57,158 +57,158 @@ namespace MobileFramework.Core.Utility.Designer
             // value, and the callback runs only when that value is absent and defaults are
             // allowed.
             PropertyCheck.Color(design.ConvertedBorderColor,
-            setValue: (Color x) =>
+            actionThen: (Color x) =>
                     {
                         button.BorderColor = x;
                     },
-                    useDefault: useDefaultIfNull,
-                    setDefaultcallback: () =>
+                    useDefaultIfNull: useDefaultIfNull,
+                    actionElse: () =>
                     {
                         // Standard setting
                         PropertyCheck.Color(standard_design.ConvertedBorderColor,
-                        setValue: (Color d) =>
+                        actionThen: (Color d) =>
                                 {
                                     button.BorderColor = d;
-                                }, useDefault: false);
+                                }, useDefaultIfNull: false);
                     });
 
             PropertyCheck.Int(design.BorderRadius,
-            setValue: (int x) =>
+            actionThen: (int x) =>
                     {
                         button.CornerRadius = x;
                     },
-                    useDefault: useDefaultIfNull,
-                    setDefaultcallback: () =>
+                    useDefaultIfNull: useDefaultIfNull,
+                    actionElse: () =>
                     {
                         // Standard setting
                         PropertyCheck.Int(standard_design.BorderRadius,
-                        setValue: (int d) =>
+                        actionThen: (int d) =>
                                 {
                                     button.CornerRadius = d;
-                                }, useDefault: false);
+                                }, useDefaultIfNull: false);
                     });
 
             PropertyCheck.Double(design.BorderWidth,
-            setValue: (double x) =>
+            actionThen: (double x) =>
                     {
                         button.BorderWidth = x;
                     },
-                    useDefault: useDefaultIfNull,
-                    setDefaultcallback: () =>
+                    useDefaultIfNull: useDefaultIfNull,
+                    actionElse: () =>
                     {
                         // Standard setting
                         PropertyCheck.Double(standard_design.BorderWidth,
-                        setValue: (double d) =>
+                        actionThen: (double d) =>
                                 {
                                     button.BorderWidth = d;
                                 },
-                                useDefault: false);
+                                useDefaultIfNull: false);
                     });
 
             // Set font if any
             PropertyCheck.Font(design.ConvertedTextFont,
-            setValue: (Font x) =>
+            actionThen: (Font x) =>
                     {
                         button.Font = x;
                     },
-                    useDefault: useDefaultIfNull,
-                    setDefaultcallback: () =>
+                    useDefaultIfNull: useDefaultIfNull,
+                    actionElse: () =>
                     {
                         // Standard setting
                         PropertyCheck.Font(standard_design.ConvertedTextFont,
-                        setValue: (Font d) =>
+                        actionThen: (Font d) =>
                                 {
                                     button.Font = d;
-                                }, useDefault: false);
+                                }, useDefaultIfNull: false);
                     });
 
             PropertyCheck.FontAttributes(design.TextFontAttributes,
-            setValue: (FontAttributes x) =>
+            actionThen: (FontAttributes x) =>
                     {
                         button.FontAttributes = x;
                     },
-                    useDefault: useDefaultIfNull,
-                    setDefaultcallback: () =>
+                    useDefaultIfNull: useDefaultIfNull,
+                    actionElse: () =>
                     {
                         // Standard setting
                         PropertyCheck.FontAttributes(standard_design.TextFontAttributes,
-                        setValue: (FontAttributes d) =>
+                        actionThen: (FontAttributes d) =>
                                 {
                                     button.FontAttributes = d;
-                                }, useDefault: false);
+                                }, useDefaultIfNull: false);
                     });
 
             PropertyCheck.FontFamily(design.TextFontFamily,
-            setValue: (string x) =>
+            actionThen: (string x) =>
                     {
                         button.FontFamily = x;
                     },
-                    useDefault: useDefaultIfNull,
-                    setDefaultcallback: () =>
+                    useDefaultIfNull: useDefaultIfNull,
+                    actionElse: () =>
                     {
                         // Standard setting
                         PropertyCheck.FontFamily(standard_design.TextFontFamily,
-                        setValue: (string d) =>
+                        actionThen: (string d) =>
                                 {
                                     button.FontFamily = d;
-                                }, useDefault: false);
+                                }, useDefaultIfNull: false);
                     });
 
             PropertyCheck.Double(design.ConvertedTextFontSize,
-            setValue: (double x) =>
+            actionThen: (double x) =>
                     {
                         button.FontSize = x;
                     },
-                    useDefault: useDefaultIfNull,
-                    setDefaultcallback: () =>
+                    useDefaultIfNull: useDefaultIfNull,
+                    actionElse: () =>
                     {
                         // Standard setting
                         PropertyCheck.Double(standard_design.ConvertedTextFontSize,
-                        setValue: (double d) =>
+                        actionThen: (double d) =>
                                 {
                                     button.FontSize = d;
-                                }, useDefault: false);
+                                }, useDefaultIfNull: false);
                     });
 
             // Set Size
             PropertyCheck.Double(design.WidthRequest,
-            setValue: (double x) =>
+            actionThen: (double x) =>
                     {
                         // Centring keeps the requested width from being stretched by a Fill layout
                         // option set by the parent.
                         button.HorizontalOptions = LayoutOptions.Center;
                         button.WidthRequest = x;
                     },
-                    useDefault: useDefaultIfNull,
-                    setDefaultcallback: () =>
+                    useDefaultIfNull: useDefaultIfNull,
+                    actionElse: () =>
                     {
                         // Standard setting
                         PropertyCheck.Double(standard_design.WidthRequest,
-                        setValue: (double d) =>
+                        actionThen: (double d) =>
                                 {
                                     button.HorizontalOptions = LayoutOptions.Center;
                                     button.WidthRequest = d;
-                                }, useDefault: false);
+                                }, useDefaultIfNull: false);
                     });
 
             PropertyCheck.Double(design.HeightRequest,
-            setValue: (double x) =>
+            actionThen: (double x) =>
                     {
                         // Centring keeps the requested height from being stretched by the parent's
                         // vertical layout.
                         button.VerticalOptions = LayoutOptions.Center;
                         button.HeightRequest = x;
                     },
-                    useDefault: useDefaultIfNull,
-                    setDefaultcallback: () =>
+                    useDefaultIfNull: useDefaultIfNull,
+                    actionElse: () =>
                     {
                         // Standard setting
                         PropertyCheck.Double(standard_design.HeightRequest,
-                        setValue: (double d) =>
+                        actionThen: (double d) =>
                                 {
                                     button.VerticalOptions = LayoutOptions.Center;
                                     button.HeightRequest = d;
-                                }, useDefault: false);
+                                }, useDefaultIfNull: false);
                     });
 
 
@@ -229,19 +229,19 @@ namespace MobileFramework.Core.Utility.Designer
 
             // Set margin
             PropertyCheck.Thickness(design.ConvertedMargin,
-            setValue: (Thickness x) =>
+            actionThen: (Thickness x) =>
                     {
                         button.Margin = x;
                     },
-                    useDefault: useDefaultIfNull,
-                    setDefaultcallback: () =>
+                    useDefaultIfNull: useDefaultIfNull,
+                    actionElse: () =>
                     {
                         // Standard setting
                         PropertyCheck.Thickness(standard_design.ConvertedMargin,
-                        setValue: (Thickness d) =>
+                        actionThen: (Thickness d) =>
                                 {
                                     button.Margin = d;
-                                }, useDefault: false);
+                                }, useDefaultIfNull: false);
                     });
 
 
@@ -263,75 +263,75 @@ namespace MobileFramework.Core.Utility.Designer
             if (enabled)
             {
                 PropertyCheck.Color(design.ConvertedBackgroundColor,
-                setValue: (Color x) =>
+                actionThen: (Color x) =>
                         {
                             button.BackgroundColor = x;
                         },
-                        useDefault: useDefaultIfNull,
-                        setDefaultcallback: () =>
+                        useDefaultIfNull: useDefaultIfNull,
+                        actionElse: () =>
                         {
                             // STANDARD SETTING
                             PropertyCheck.Color(standard_design.ConvertedBackgroundColor,
-                            setValue: (Color d) =>
+                            actionThen: (Color d) =>
                                     {
                                         // The fallback colour is also written back into design, so
                                         // later calls with this design find the value already set
                                         // and skip the default lookup.
                                         design.ConvertedBackgroundColor = button.BackgroundColor = d;
-                                    }, useDefault: false);
+                                    }, useDefaultIfNull: false);
                         });
 
 
                 PropertyCheck.Color(design.ConvertedTextColor,
-                setValue: (Color x) =>
+                actionThen: (Color x) =>
                         {
                             button.TextColor = x;
                         },
-                        useDefault: useDefaultIfNull,
-                        setDefaultcallback: () =>
+                        useDefaultIfNull: useDefaultIfNull,
+                        actionElse: () =>
                         {
                             // Standard setting
                             PropertyCheck.Color(standard_design.ConvertedTextColor,
-                            setValue: (Color d) =>
+                            actionThen: (Color d) =>
                                     {
                                         design.ConvertedTextColor = button.TextColor = d;
-                                    }, useDefault: false);
+                                    }, useDefaultIfNull: false);
                         });
             }
             else
             {
                 PropertyCheck.Color(design.ConvertedDisabledBackgroundColor,
-                setValue: (Color x) =>
+                actionThen: (Color x) =>
                         {
                             button.BackgroundColor = x;
                         },
-                        useDefault: useDefaultIfNull,
-                        setDefaultcallback: () =>
+                        useDefaultIfNull: useDefaultIfNull,
+                        actionElse: () =>
                         {
                             // STANDARD SETTING
                             PropertyCheck.Color(standard_design.ConvertedDisabledBackgroundColor,
-                            setValue: (Color d) =>
+                            actionThen: (Color d) =>
                                     {
                                         // This writes back into design the same way the enabled
                                         // branch does, for the disabled colours.
                                         design.ConvertedDisabledBackgroundColor = button.BackgroundColor = d;
-                                    }, useDefault: false);
+                                    }, useDefaultIfNull: false);
                         });
 
                 PropertyCheck.Color(design.ConvertedDisabledTextColor,
-                setValue: (Color x) =>
+                actionThen: (Color x) =>
                         {
                             button.TextColor = x;
                         },
-                        useDefault: useDefaultIfNull,
-                        setDefaultcallback: () =>
+                        useDefaultIfNull: useDefaultIfNull,
+                        actionElse: () =>
                         {
                             // Standard setting
                             PropertyCheck.Color(standard_design.ConvertedDisabledTextColor,
-                            setValue: (Color d) =>
+                            actionThen: (Color d) =>
                                     {
                                         design.ConvertedDisabledTextColor = button.TextColor = d;
-                                    }, useDefault: false);
+                                    }, useDefaultIfNull: false);
                         });
             }
         }

@@ -1,5 +1,3 @@
-using MobileFramework.Database.Recovery.Entity.v2;
-using MobileFramework.DTO.AccessControl;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Xamarin.Forms.Internals;

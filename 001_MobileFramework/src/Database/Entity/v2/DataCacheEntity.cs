@@ -1,5 +1,3 @@
-using MobileFramework.Database.Recovery.Entity.v2;
-using MobileFramework.Database.Recovery.EntityManager.v2;
 using MobileFramework.Utility;
 using Newtonsoft.Json;
 using System;

@@ -14,7 +14,7 @@ namespace MobileFramework.Database.Entity.v2
     /// each typed getter returns its fallback when Type does not match.
     /// </summary>
     [Table("AppDictionary")]
-    [Preserve(AllMembers = true)]
+    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
     public class DictionaryEntity
     {
         [Column("Group")] 

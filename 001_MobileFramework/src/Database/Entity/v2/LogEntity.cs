@@ -14,7 +14,7 @@ namespace MobileFramework.Database.Entity.v2
     /// SQLite database log. Every call of method LogError or LogInfo write data to database
     /// </summary>
     [Table("Log")]
-    [Preserve(AllMembers = true)]
+    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
     public class LogEntity
     {
         /// <summary>

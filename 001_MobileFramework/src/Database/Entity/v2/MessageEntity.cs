@@ -13,7 +13,7 @@ namespace MobileFramework.Database.Entity.v2
     /// Local push notification message from server
     /// </summary>
     [Table("Message")]
-    [Preserve(AllMembers = true)]
+    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
     public class MessageEntity : DeletableEntityBase
     {
         /// <summary>

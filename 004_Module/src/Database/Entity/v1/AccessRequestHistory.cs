@@ -14,7 +14,7 @@ namespace Module.Database.Entity.v1
     /// Mapped for both EF Core and SQLite-net, so each key and column carries attributes for both.
     /// </summary>
     [Table("AccessRequestHistory")]
-    [Preserve(AllMembers = true)]
+    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
     public class AccessRequestHistory
     {
 

@@ -1,5 +1,4 @@
 using System.Reflection;
-using MobileFramework.Core.Handlers;
 using MobileFramework.Engine.Module;
 using MobileFramework.Engine.Utility;
 using Xamarin.Forms;

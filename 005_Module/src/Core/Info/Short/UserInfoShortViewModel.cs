@@ -1,7 +1,5 @@
-using MobileFramework.Core.Handlers;
 using MobileFramework.Core.ViewModel;
 using MobileFramework.Engine.Authentication;
-using MobileFramework.Engine.Handlers.ApiRequestExecution;
 using MobileFramework.Engine.Utility;
 using Xamarin.Forms;
 

@@ -7,7 +7,7 @@ namespace MobileFramework.Database.Recovery.Entity.v1
     /// Legacy table mapping one username to its database name, keyed by username.
     /// </summary>
     [Table("DatabaseCatalog")]
-    [Preserve(AllMembers = true)]
+    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
     public class CatalogEntity : EntityBase
     {
         [PrimaryKey]

@@ -1,5 +1,4 @@
 using System;
-using MobileFramework.Constants;
 using MobileFramework.Engine;
 using SQLite;
 using Xamarin.Forms.Internals;
@@ -11,7 +10,7 @@ namespace MobileFramework.Database.Recovery.Entity.v1
     /// below.
     /// </summary>
     [Table("AppDictionary")]
-    [Preserve(AllMembers = true)]
+    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
     public class DictionaryEntity : EntityBase
     {
         [PrimaryKey]

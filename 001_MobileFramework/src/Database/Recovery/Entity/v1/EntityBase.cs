@@ -8,7 +8,7 @@ namespace MobileFramework.Database.Recovery.Entity.v1
     /// <summary>
     /// Shared audit columns; a row counts as valid only while Deleted is unset.
     /// </summary>
-    [Preserve(AllMembers = true)]
+    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
     public class EntityBase : IEntity
     {
         [Column("Timestamp")]

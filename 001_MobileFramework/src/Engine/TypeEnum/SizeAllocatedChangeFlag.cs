@@ -1,0 +1,30 @@
+using System;
+
+namespace MobileFramework.Engine.TypeEnum
+{
+    /// <summary>
+    /// Why ContentPageEngine.DrawInterface is called; values combine.
+    /// </summary>
+    [Flags]
+    public enum SizeAllocatedChangeFlag
+    {
+        None = 0,
+        InitialLoad = 1,
+        OnAppearingFirst = 2,
+        WidthChanged = 4,
+        HeightChanged = 8,
+        BothChanged = WidthChanged | HeightChanged,
+        Debug = 16
+    }
+
+    /// <summary>
+    /// The push service a registration belongs to; numbered as Configuration.Scenario
+    /// (Apple, Google, Huawei).
+    /// </summary>
+    public enum ChannelType
+    {
+        APNS = 1,
+        FCM = 2,
+        HMS = 3
+    }
+}

@@ -1,0 +1,14 @@
+namespace MobileFramework.Http
+{
+    /// <summary>
+    /// The http verb HttpRestRequest sends.
+    /// </summary>
+    public enum HttpDoMethodAsync
+    {
+        GET,
+        POST,
+        PUT,
+        PATCH,
+        DELETE
+    }
+}

@@ -1,0 +1,12 @@
+namespace MobileFramework.OnPlatform
+{
+    /// <summary>
+    /// Plays an audio file of the app package (DependencyService, through SoundService).
+    /// </summary>
+    public interface IAudioHelper
+    {
+        void PlayAudioFileAsync(string fileName);
+        bool PlayMp3File(string fileName);
+        bool PlayWavFile(string fileName);
+    }
+}
