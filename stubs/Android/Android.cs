@@ -19,7 +19,6 @@ namespace Android.App
         public bool MainLauncher { get; set; }
         public bool NoHistory { get; set; }
         public string Label { get; set; }
-        public string Theme { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -775,9 +774,9 @@ namespace Java.Util
     public class Locale
     {
         readonly string name;
-        Locale(string name) { this.name = name; }
-        /// <summary>The device language, from the machine's installed culture (it_IT form).</summary>
-        public static Locale Default => new Locale(System.Globalization.CultureInfo.InstalledUICulture.Name.Replace('-', '_'));
+        public Locale(string name) { this.name = name; }
+        /// <summary>The device language (it_IT form): the machine's installed culture, en_US when it has none; settable.</summary>
+        public static Locale Default { get; set; } = new Locale(System.Globalization.CultureInfo.InstalledUICulture.Name is var n && n.Length > 0 ? n.Replace('-', '_') : "en_US");
         public override string ToString() => name;
     }
 }

@@ -38,22 +38,24 @@ namespace Android.OS
 
         public void Post(Action action) { queue.Enqueue(action); posted.Set(); }
 
-        /// <summary>Runs what is queued (and what that queues), then the Idle work. Returns how many ran.</summary>
+        /// <summary>Runs what was queued when called, then the Idle work. Returns how many ran.</summary>
         public int RunPending()
         {
             int count = 0;
-            while (queue.TryDequeue(out var action))
-            {
-                count++;
-                try { action(); }
-                catch (Exception e)
-                {
-                    Errors.Add(e);
-                    Xamarin.Essentials.DeviceScreen.Output($"[error] {e.GetType().Name}: {e.Message}");
-                }
-            }
-            Idle?.Invoke();
+            for (int n = queue.Count; n > 0 && queue.TryDequeue(out var action); n--, count++) Guard(action);
+            Guard(() => Idle?.Invoke());
             return count;
+        }
+
+        /// <summary>An exception on the main thread is kept in Errors and shown; the loop goes on.</summary>
+        void Guard(Action action)
+        {
+            try { action(); }
+            catch (Exception e)
+            {
+                Errors.Add(e);
+                Xamarin.Essentials.DeviceScreen.Output($"[error] {e.GetType().Name}: {e.Message}");
+            }
         }
 
         /// <summary>Pumps until the condition holds (true) or the time is up (false).</summary>

@@ -17,8 +17,6 @@ namespace Device
     public class Phone
     {
         public const string MessagingEvent = "com.google.firebase.MESSAGING_EVENT";
-        static readonly BindablePropertyKey focusedKey = (BindablePropertyKey)typeof(VisualElement)
-            .GetField("IsFocusedPropertyKey", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
         Phone(Looper looper) { Looper = looper; }
 
@@ -60,9 +58,9 @@ namespace Device
         {
             var item = Item(number);
             if (!(item.Element is InputView input)) throw new InvalidOperationException($"{number} is not a text field");
-            ((IElementController)input).SetValueFromRenderer(focusedKey, true);
+            ((IElementController)input).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
             input.Text = text;
-            ((IElementController)input).SetValueFromRenderer(focusedKey, false);
+            ((IElementController)input).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
             Looper.RunPending();
         }
 
@@ -117,7 +115,7 @@ namespace Device
             if (pages.Count == 0) return new List<ScreenItem> { new ScreenItem { Line = IsRunning ? "(starting)" : "(home screen)" } };
             var flyout = pages.OfType<FlyoutPage>().FirstOrDefault();
             var page = flyout?.IsPresented == true ? flyout.Flyout : pages.Last();
-            items.Add(new ScreenItem { Line = $"=== {page.Title ?? pages.Select(p => p.Title).LastOrDefault(t => !string.IsNullOrEmpty(t))} ==={(flyout != null ? " (menu)" : "")}" });
+            items.Add(new ScreenItem { Line = $"=== {(string.IsNullOrEmpty(page.Title) ? pages.Select(p => p.Title).LastOrDefault(t => !string.IsNullOrEmpty(t)) ?? page.GetType().Name : page.Title)} ==={(flyout != null ? " (menu)" : "")}" });
             int n = 0;
             void Add(string text, Element element, Action tap) => items.Add(new ScreenItem { Line = $"{++n,3}. {text}", Element = element, Tap = tap });
 
@@ -182,14 +180,14 @@ namespace Device
                         int before = items.Count;
                         foreach (var child in Children(e)) Walk(child, inRow);
                         var texts = string.Join(" | ", Texts(view));
-                        if (items.Count == before) Add($"tap: {(texts.Length > 0 ? texts : view.StyleId ?? view.AutomationId ?? view.GetType().Name)}", view, TapOf(view));
+                        if (items.Count == before) Add($"tap: {(texts.Length > 0 ? texts : Describe(view))}", view, TapOf(view));
                         return;
                 }
                 foreach (var child in Children(e)) Walk(child, inRow);
             }
 
             Walk(page, false);
-            foreach (var tool in pages.SelectMany(p => p.ToolbarItems))
+            foreach (var tool in page == flyout?.Flyout ? Enumerable.Empty<ToolbarItem>() : pages.SelectMany(p => p.ToolbarItems))
                 Add($"tool: {tool.Text}{(tool.IsEnabled ? "" : " (disabled)")}", tool, () => { if (tool.IsEnabled) ((IMenuItemController)tool).Activate(); });
             if (Dialog != null) items.AddRange(Dialog.Lines().Select(l => new ScreenItem { Line = l }));
             return items;
@@ -218,6 +216,17 @@ namespace Device
                 if (gesture != null) return () => { if (view.IsEnabled) gesture.SendTapped(view); };
             }
             return null;
+        }
+
+        /// <summary>A name for a view without text: its own or an ancestor's name, else the nearest app-defined type.</summary>
+        static string Describe(View view)
+        {
+            for (Element at = view; at != null && !(at is Page); at = at.Parent)
+            {
+                if (!string.IsNullOrEmpty(at.StyleId ?? at.AutomationId)) return at.StyleId ?? at.AutomationId;
+                if (at.GetType().Assembly != typeof(View).Assembly) return at.GetType().Name;
+            }
+            return view is Image i && i.Source is FileImageSource f ? "image " + f.File : view.GetType().Name.ToLowerInvariant();
         }
 
         static string Off(VisualElement v) => v.IsEnabled ? "" : " (disabled)";

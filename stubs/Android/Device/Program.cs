@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Newtonsoft.Json;
 
@@ -36,16 +37,20 @@ namespace Device
                     if (!Do(phone, line.Trim())) break;
                 }
                 catch (Exception e) { Console.WriteLine($"? {e.Message}"); }
-                shown = null;
+                if (line.Trim() == "show") shown = null;
             }
             return 0;
         }
 
         static bool Do(Phone phone, string line)
         {
-            if (phone.Dialog != null && line != "quit")
+            var dialog = phone.Dialog;
+            if (dialog != null && line != "quit" && line != "show")
             {
-                phone.Answer(phone.Dialog.Kind == "prompt" && line.Length == 0 ? null : line);
+                if (dialog.Kind != "prompt" && !dialog.Choices.Contains(line) && !(int.TryParse(line, out var n) && n >= 1 && n <= dialog.Choices.Count))
+                    Console.WriteLine($"? answer 1..{dialog.Choices.Count}");
+                else
+                    phone.Answer(dialog.Kind == "prompt" && line.Length == 0 ? null : line);
                 return true;
             }
             var words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
