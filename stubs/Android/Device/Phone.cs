@@ -33,6 +33,7 @@ namespace Device
         public static Phone Start(Assembly appHead, TimeSpan? timeout = null)
         {
             var phone = new Phone(Looper.Prepare());
+            Xamarin.Essentials.AppInfo.AppAssembly = appHead; // the package Android installed: name and version from its head
             ActivityThread.Start(appHead);
             phone.RunUntil(() => ActivityThread.Top is FormsAppCompatActivity && Xamarin.Forms.Application.Current?.MainPage != null, timeout ?? TimeSpan.FromSeconds(30));
             var tokenFile = Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "fcm_token");
