@@ -170,6 +170,14 @@ namespace Android.App
                 previous.Finish();
         }
 
+        /// <summary>The home button: the app's top activity goes to the background; pressed again, the launcher brings it back.</summary>
+        public static void Home()
+        {
+            if (Top == null) return;
+            if (Top.Resumed) { Top.PerformPause(); Top.PerformStop(); }
+            else { Top.PerformStart(); Top.PerformResume(); }
+        }
+
         internal static void Finish(Activity activity)
         {
             bool wasTop = activity == Top;

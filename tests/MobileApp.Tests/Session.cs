@@ -27,8 +27,12 @@ namespace MobileApp.Tests
         readonly List<string> output = new List<string>();
         Process device;
 
-        public Session(bool start = true)
+        readonly string appHead;
+
+        /// <summary>appHead: the path of another app head assembly for the device to start (default: DrariRix's).</summary>
+        public Session(bool start = true, string appHead = null)
         {
+            this.appHead = appHead;
             Server = Program.Build(new[] { "--urls", "http://127.0.0.1:0" });
             Server.StartAsync().GetAwaiter().GetResult();
             // The app is pointed at this server by the address setting of the app information page.
@@ -59,7 +63,7 @@ namespace MobileApp.Tests
             // The device's own build folder (tests/MobileApp.Tests/bin/<config>/<tfm> -> stubs/Android/Device/bin/<config>/<tfm>).
             var dll = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/Android/Device/bin",
                 new DirectoryInfo(AppContext.BaseDirectory).Parent.Name, new DirectoryInfo(AppContext.BaseDirectory).Name, "Device.dll"));
-            var info = new ProcessStartInfo("dotnet", $"\"{dll}\"") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+            var info = new ProcessStartInfo("dotnet", $"\"{dll}\"" + (appHead != null ? $" \"{appHead}\"" : "")) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             info.Environment["DEVICE_DATA_DIR"] = DataDir;
             lock (output) output.Clear();
             device = Process.Start(info);

@@ -37,6 +37,7 @@ namespace Module.DataController
                     
                         // synchronize user info
                         base.SynchronizeStandardUserInfo(userInfo, result.ResponseData, result.ResponseData);
+                        userInfo.BusinessName = result.ResponseData.BusinessName;
                     
                         // notify action completed
                         controller.ActionCompleted();

@@ -65,6 +65,22 @@ namespace Device
             Looper.RunPending();
         }
 
+        /// <summary>Pulls down the list that holds the element, as a finger does to refresh it.</summary>
+        public void Pull(int number)
+        {
+            var list = Item(number).Element;
+            while (list != null && !(list is ListView)) list = list.Parent;
+            if (list is ListView lv && lv.IsPullToRefreshEnabled && !lv.IsRefreshing) ((IListViewController)lv).SendRefreshing();
+            Looper.RunPending();
+        }
+
+        /// <summary>Home button: the app to the background, or (pressed again) back to the foreground.</summary>
+        public void Home()
+        {
+            ActivityThread.Home();
+            Looper.RunPending();
+        }
+
         public void Back()
         {
             ActivityThread.Top?.OnBackPressed();
@@ -163,6 +179,9 @@ namespace Device
                             if (t.IsEnabled) Forms.Show(new Dialog("prompt", "Time", "HH:mm", new[] { "OK", "Cancel" }, a => { if (TimeSpan.TryParse(a, out var time)) t.Time = time; }));
                         });
                         return;
+                    case WebView w:
+                        Add($"web: {(w.Source as UrlWebViewSource)?.Url}", w, null);
+                        return;
                     case ListView lv:
                         if (lv.Header is Element header) Walk(header, inRow);
                         var cells = ((ITemplatedItemsView<Cell>)lv).TemplatedItems;
@@ -174,6 +193,8 @@ namespace Device
                             var rowTap = view != null ? TapOf(view, own: true) : null;
                             Add("row: " + (view != null ? string.Join(" | ", Texts(view)) : Text((cell as TextCell)?.Text)), cell, rowTap ?? (() => lv.NotifyRowTapped(row, cell)));
                             if (view != null) foreach (var child in Children(view)) Walk(child, true);
+                            // the row's long-press menu (context actions), listed under it
+                            foreach (var action in cell.ContextActions) Add($"action: {Text(action.Text)}", action, () => ((IMenuItemController)action).Activate());
                         }
                         if (lv.Footer is Element footer) Walk(footer, inRow);
                         return;
@@ -181,13 +202,16 @@ namespace Device
                         int before = items.Count;
                         foreach (var child in Children(e)) Walk(child, inRow);
                         var texts = string.Join(" | ", Texts(view));
-                        if (items.Count == before) Add($"tap: {(texts.Length > 0 ? texts : Describe(view))}", view, TapOf(view));
+                        if (items.Count == before) Add($"tap: {(texts.Length > 0 ? texts : Describe(view))}{Icon(view)}", view, TapOf(view));
                         return;
                 }
                 foreach (var child in Children(e)) Walk(child, inRow);
             }
 
             Walk(page, false);
+            // the tab bar of a tabbed page: the open tab is marked *
+            foreach (var tabs in page == flyout?.Flyout ? Enumerable.Empty<TabbedPage>() : pages.OfType<TabbedPage>())
+                foreach (var tab in tabs.Children) Add($"tab: {Text(tab.Title)}{(tab == tabs.CurrentPage ? " *" : "")}", tab, () => tabs.CurrentPage = tab);
             foreach (var tool in page == flyout?.Flyout ? Enumerable.Empty<ToolbarItem>() : pages.SelectMany(p => p.ToolbarItems))
                 Add($"tool: {tool.Text}{(tool.IsEnabled ? "" : " (disabled)")}", tool, () => { if (tool.IsEnabled) ((IMenuItemController)tool).Activate(); });
             if (Dialog != null) items.AddRange(Dialog.Lines().Select(l => new ScreenItem { Line = l }));
@@ -229,6 +253,9 @@ namespace Device
             }
             return view is Image i && i.Source is FileImageSource f ? "image " + f.File : view.GetType().Name.ToLowerInvariant();
         }
+
+        /// <summary>A font icon as the phone draws it: its glyph's code point and its colour.</summary>
+        static string Icon(View view) => view is Image i && i.Source is FontImageSource f && !string.IsNullOrEmpty(f.Glyph) ? $" [icon {char.ConvertToUtf32(f.Glyph, 0):X} {f.Color.ToHex()}]" : "";
 
         static string Off(VisualElement v) => v.IsEnabled ? "" : " (disabled)";
 

@@ -10,14 +10,15 @@ namespace Device
 {
     public static class Program
     {
-        const string Help = "commands: tap N | type N text | back | menu | show | push {json} | quit";
+        const string Help = "commands: tap N | type N text | pull N | back | home | menu | show | push {json} | quit";
 
-        public static int Main()
+        /// <summary>The first argument, if any, is the path of another app head assembly to start.</summary>
+        public static int Main(string[] args)
         {
             var lines = new BlockingCollection<string>();
             new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
             Console.WriteLine(Help);
-            var phone = Phone.Start(typeof(MobileApp.Droid.MainApplication).Assembly);
+            var phone = Phone.Start(args.Length > 0 ? System.Reflection.Assembly.LoadFrom(args[0]) : typeof(MobileApp.Droid.MainApplication).Assembly);
             string shown = null, seen = null;
             var seenAt = DateTime.UtcNow;
             while (phone.IsRunning)
@@ -58,7 +59,9 @@ namespace Device
             {
                 case "tap": phone.Tap(int.Parse(words[1])); break;
                 case "type": phone.Type(int.Parse(words[1]), words.Length > 2 ? words[2] : ""); break;
+                case "pull": phone.Pull(int.Parse(words[1])); break;
                 case "back": phone.Back(); break;
+                case "home": phone.Home(); break;
                 case "menu": phone.Menu(); break;
                 case "show": break;
                 case "push": phone.Push(JsonConvert.DeserializeObject<Dictionary<string, string>>(line.Substring(4))); break;

@@ -10,7 +10,8 @@ namespace MobileFramework.Engine.TypeEnum
     {
         None = 0,
         InitialLoad = 1,
-        OnAppearingFirst = 2,
+        // A drawing on appearing (or at the first layout) sizes the page from nothing: both sides change.
+        OnAppearingFirst = 2 | BothChanged,
         WidthChanged = 4,
         HeightChanged = 8,
         BothChanged = WidthChanged | HeightChanged,
