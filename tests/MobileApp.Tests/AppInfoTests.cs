@@ -124,14 +124,14 @@ namespace MobileApp.Tests
             s.Expect("=== Richieste di accesso");
         }
 
-        static System.Collections.Generic.List<System.Text.Json.Nodes.JsonNode> Stats(Session s)
+        internal static System.Collections.Generic.List<System.Text.Json.Nodes.JsonNode> Stats(Session s)
         {
             lock (s.Store) return s.Store.Statistics.ToList();
         }
 
         static int Count(Session s, string text) => Regex.Matches(File.ReadAllText(Path.Combine(s.DataDir, "logcat.txt")), Regex.Escape(text)).Count;
 
-        static bool Wait(Func<bool> condition, int seconds = 15)
+        internal static bool Wait(Func<bool> condition, int seconds = 15)
         {
             var until = DateTime.UtcNow.AddSeconds(seconds);
             while (DateTime.UtcNow < until)

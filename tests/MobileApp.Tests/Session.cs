@@ -58,6 +58,9 @@ namespace MobileApp.Tests
             return File.Exists(path) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
         }
 
+        /// <summary>The device process's environment (e.g. LANG, the phone's language), set before Start.</summary>
+        public Dictionary<string, string> Environment { get; } = new Dictionary<string, string>();
+
         public void Start()
         {
             // The device's own build folder (tests/MobileApp.Tests/bin/<config>/<tfm> -> stubs/Android/Device/bin/<config>/<tfm>).
@@ -65,6 +68,7 @@ namespace MobileApp.Tests
                 new DirectoryInfo(AppContext.BaseDirectory).Parent.Name, new DirectoryInfo(AppContext.BaseDirectory).Name, "Device.dll"));
             var info = new ProcessStartInfo("dotnet", $"\"{dll}\"" + (appHead != null ? $" \"{appHead}\"" : "")) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             info.Environment["DEVICE_DATA_DIR"] = DataDir;
+            foreach (var variable in Environment) info.Environment[variable.Key] = variable.Value;
             lock (output) output.Clear();
             device = Process.Start(info);
             device.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.Add(e.Data); };

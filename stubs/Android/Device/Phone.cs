@@ -213,7 +213,7 @@ namespace Device
             foreach (var tabs in page == flyout?.Flyout ? Enumerable.Empty<TabbedPage>() : pages.OfType<TabbedPage>())
                 foreach (var tab in tabs.Children) Add($"tab: {Text(tab.Title)}{(tab == tabs.CurrentPage ? " *" : "")}", tab, () => tabs.CurrentPage = tab);
             foreach (var tool in page == flyout?.Flyout ? Enumerable.Empty<ToolbarItem>() : pages.SelectMany(p => p.ToolbarItems))
-                Add($"tool: {tool.Text}{(tool.IsEnabled ? "" : " (disabled)")}", tool, () => { if (tool.IsEnabled) ((IMenuItemController)tool).Activate(); });
+                Add($"tool: {tool.Text}{Glyph(tool.IconImageSource)}{(tool.IsEnabled ? "" : " (disabled)")}", tool, () => { if (tool.IsEnabled) ((IMenuItemController)tool).Activate(); });
             if (Dialog != null) items.AddRange(Dialog.Lines().Select(l => new ScreenItem { Line = l }));
             return items;
         }
@@ -255,7 +255,9 @@ namespace Device
         }
 
         /// <summary>A font icon as the phone draws it: its glyph's code point and its colour.</summary>
-        static string Icon(View view) => view is Image i && i.Source is FontImageSource f && !string.IsNullOrEmpty(f.Glyph) ? $" [icon {char.ConvertToUtf32(f.Glyph, 0):X} {f.Color.ToHex()}]" : "";
+        static string Icon(View view) => view is Image i ? Glyph(i.Source) : "";
+
+        static string Glyph(ImageSource source) => source is FontImageSource f && !string.IsNullOrEmpty(f.Glyph) ? $" [icon {char.ConvertToUtf32(f.Glyph, 0):X} {f.Color.ToHex()}]" : "";
 
         static string Off(VisualElement v) => v.IsEnabled ? "" : " (disabled)";
 

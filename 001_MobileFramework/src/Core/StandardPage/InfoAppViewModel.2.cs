@@ -368,7 +368,7 @@ namespace MobileFramework.Core.StandardPage
             ActionIconServicePath = "\udb83\udfc6";
         });
 
-        public Boolean EasterEggActive { get; private set; }
+        public Boolean EasterEggActive { get; private set; } = Config.IsDebug;
 
         /// <summary>
         /// The command runs only after service.EasterEggTapCount taps, so a single tap does not
