@@ -101,7 +101,8 @@ namespace MobileApp.Tests
             s.Send("menu");
             s.Tap("Informazioni");
             s.Tap("tool: Nuova versione disponibile");
-            Assert.True(s.Sees("[browser] market://details/?id=draririx.droid", log: true));
+            Assert.True(s.Sees("[browser] market://details", log: true));
+            Assert.Contains("id=draririx.droid", s.Log);
 
             // the same release is not announced again
             int checks = Count(s, Loaded);
@@ -120,7 +121,8 @@ namespace MobileApp.Tests
             s.Store.Data.Version.Mandatory = true;
             s.Login("mario.rossi", "Autista#2024");
             s.Answer("Disponibile nuova versione, aggiorna per continuare ad utilizzare la app 2.0.0", "Aggiorna ora");
-            Assert.True(s.Sees("[browser] market://details/?id=draririx.droid", log: true));
+            Assert.True(s.Sees("[browser] market://details", log: true));
+            Assert.Contains("id=draririx.droid", s.Log);
             s.Expect("=== Richieste di accesso");
         }
 

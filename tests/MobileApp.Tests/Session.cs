@@ -83,7 +83,8 @@ namespace MobileApp.Tests
                 return;
             if (!device.HasExited)
             {
-                device.StandardInput.WriteLine("quit");
+                // a device whose app was just killed may be closing its input already
+                try { device.StandardInput.WriteLine("quit"); } catch (IOException) { }
                 if (!device.WaitForExit(10000))
                     device.Kill(true);
             }

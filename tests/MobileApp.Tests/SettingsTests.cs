@@ -37,7 +37,6 @@ namespace MobileApp.Tests
         public void LanguageFromTheLoginSettingsIsUsedAtTheNextStartAndAppSettingsOpen()
         {
             using var s = new Session();
-            try {
             s.Tap(LoginSettings);
             s.Tap("[icon F0951 ");
             Assert.True(s.Sees("[intent] android.settings.APPLICATION_DETAILS_SETTINGS package:", log: true));
@@ -58,7 +57,6 @@ namespace MobileApp.Tests
             s.Tap("[icon F02FD ");
             s.Expect("=== Informazioni ===");
             s.Expect("label: Italiano (Italia)");
-            } catch (System.Exception e) { System.IO.File.WriteAllText("/tmp/g2/fail.txt", e + "\n" + s.Log + "\nLOGCAT\n" + System.IO.File.ReadAllText(System.IO.Path.Combine(s.DataDir, "logcat.txt"))); throw; }
         }
     }
 }
