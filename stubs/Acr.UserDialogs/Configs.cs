@@ -135,8 +135,6 @@ namespace Acr.UserDialogs
 
     public class ToastAction
     {
-        public string Text { get; set; }
-        public Action Action { get; set; }
     }
 
     public class ToastConfig

@@ -1,4 +1,4 @@
-// Stands in for Acr.UserDialogs' UserDialogs.Instance and UserDialogsImpl: dialogs through Xamarin.Forms pages, toasts and loading on the device screen.
+// Stands in for Acr.UserDialogs' UserDialogsImpl: dialogs through Xamarin.Forms pages, toasts and loading on the device screen.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -9,11 +9,6 @@ using Xamarin.Forms;
 
 namespace Acr.UserDialogs
 {
-    public static class UserDialogs
-    {
-        public static IUserDialogs Instance { get; set; } = new UserDialogsImpl();
-    }
-
     /// <summary>
     /// Alerts, confirms, action sheets and prompts are asked on the main thread through Application.Current.MainPage
     /// (DisplayAlert, DisplayActionSheet, DisplayPromptAsync); the answer goes to the config's action.
@@ -23,10 +18,6 @@ namespace Acr.UserDialogs
     {
         const string DateFormat = "yyyy-MM-dd";
         static readonly string[] TimeFormats = { "HH:mm", "H:mm", "h:mm tt" };
-
-        public UserDialogsImpl()
-        {
-        }
 
         /// <summary>The Android library's top-activity factory (a Func&lt;Activity&gt; converts to this); pages need no activity here.</summary>
         public UserDialogsImpl(Func<object> topActivityFactory)
@@ -109,8 +100,7 @@ namespace Acr.UserDialogs
 
         public IProgressDialog Progress(ProgressDialogConfig config) => new ProgressDialog(config.Title);
 
-        public void Toast(ToastConfig config) =>
-            DeviceScreen.Output($"[toast] {config.Message}" + (config.Action?.Text != null ? $" [{config.Action.Text}]" : ""));
+        public void Toast(ToastConfig config) => DeviceScreen.Output($"[toast] {config.Message}");
 
         /// <summary>The loading overlay: a line when it shows and one when it goes.</summary>
         class ProgressDialog : IProgressDialog

@@ -103,13 +103,12 @@ namespace Android.App
 
     /// <summary>
     /// What the system does for the app: reads the app head's manifest attributes, creates the Application,
-    /// starts activities named by intents (on the main looper), keeps the back stack and the started intents.
+    /// starts activities named by intents (on the main looper), keeps the back stack.
     /// </summary>
     public static class ActivityThread
     {
         public static Application Application { get; private set; }
         public static List<Activity> Activities { get; } = new List<Activity>();
-        public static List<Intent> StartedIntents { get; } = new List<Intent>();
         public static Activity Top => Activities.LastOrDefault();
         public static NotificationManager NotificationManager { get; private set; } = new NotificationManager();
         static readonly Dictionary<Type, Service> services = new Dictionary<Type, Service>();
@@ -117,7 +116,7 @@ namespace Android.App
         /// <summary>Creates the [Application] of the app head and starts its launcher activity.</summary>
         public static void Start(System.Reflection.Assembly appHead)
         {
-            Activities.Clear(); StartedIntents.Clear(); services.Clear();
+            Activities.Clear(); services.Clear();
             NotificationManager = new NotificationManager();
             Process.Killed = false;
             var types = appHead.GetTypes();
@@ -147,7 +146,6 @@ namespace Android.App
 
         internal static void StartActivity(Intent intent)
         {
-            StartedIntents.Add(intent);
             if (intent.Component != null && typeof(Activity).IsAssignableFrom(intent.Component))
                 Looper.MainLooper.Post(() => Launch(intent));
             else
@@ -221,11 +219,10 @@ namespace Android.App
         public NotificationVisibility LockscreenVisibility { get; set; }
     }
 
-    /// <summary>Keeps the channels and the posted notifications (by id) and shows each one on the device screen.</summary>
+    /// <summary>Keeps the channels and shows each posted notification on the device screen.</summary>
     public class NotificationManager
     {
         public List<NotificationChannel> Channels { get; } = new List<NotificationChannel>();
-        public Dictionary<int, Notification> Notifications { get; } = new Dictionary<int, Notification>();
 
         public void CreateNotificationChannel(NotificationChannel channel)
         {
@@ -234,7 +231,6 @@ namespace Android.App
 
         public void Notify(int id, Notification notification)
         {
-            lock (Notifications) Notifications[id] = notification;
             Xamarin.Essentials.DeviceScreen.Output($"[notification] {notification.Title}: {notification.Text}");
         }
     }
@@ -623,7 +619,6 @@ namespace Android.Graphics
         public Color(byte r, byte g, byte b, byte a) { argb = (a << 24) | (r << 16) | (g << 8) | b; }
         public byte A => (byte)(argb >> 24);
         public static explicit operator int(Color color) => color.argb;
-        public static readonly Color Red = new Color(255, 0, 0, 255);
         public override string ToString() => $"#{argb:X8}";
     }
 

@@ -25,7 +25,6 @@ namespace Android.OS
         public static Looper MainLooper { get; private set; }
         /// <summary>Runs after each batch of work: the Forms platform follows the pages there.</summary>
         public event Action Idle;
-        public List<Exception> Errors { get; } = new List<Exception>();
         public bool IsCurrentThread => Thread.CurrentThread == thread;
 
         /// <summary>Makes the calling thread the main thread, with a SynchronizationContext posting to it.</summary>
@@ -47,13 +46,12 @@ namespace Android.OS
             return count;
         }
 
-        /// <summary>An exception on the main thread is kept in Errors and shown; the loop goes on.</summary>
+        /// <summary>An exception on the main thread is shown; the loop goes on.</summary>
         void Guard(Action action)
         {
             try { action(); }
             catch (Exception e)
             {
-                Errors.Add(e);
                 Xamarin.Essentials.DeviceScreen.Output($"[error] {e.GetType().Name}: {e.Message}");
             }
         }
@@ -70,13 +68,6 @@ namespace Android.OS
                 if (left <= TimeSpan.Zero) return false;
                 posted.WaitOne(left < TimeSpan.FromMilliseconds(20) ? left : TimeSpan.FromMilliseconds(20));
             }
-        }
-
-        /// <summary>Pumps until the task ends and gives its result.</summary>
-        public T Run<T>(Task<T> task, TimeSpan timeout)
-        {
-            if (!RunUntil(() => task.IsCompleted, timeout)) throw new TimeoutException();
-            return task.GetAwaiter().GetResult();
         }
 
         sealed class Context : SynchronizationContext
@@ -146,15 +137,11 @@ namespace Xamarin.Forms
         static readonly object subscriber = new object();
         static readonly HashSet<Page> shown = new HashSet<Page>();
 
-        public static bool IsInitialized { get; private set; }
-        public static global::Android.Content.Context Context { get; private set; }
-        /// <summary>Answers each dialog as it opens; when null, dialogs wait in Dialogs until answered.</summary>
-        public static Func<Dialog, string> Answer { get; set; }
+        /// <summary>The open dialogs, waiting to be answered.</summary>
         public static List<Dialog> Dialogs { get; } = new List<Dialog>();
 
         public static void Init(global::Android.Content.Context activity, Bundle bundle)
         {
-            Context = activity;
             var looper = Looper.MainLooper ?? Looper.Prepare();
             Ticker.SetDefault(null);
             Device.PlatformServices = new PlatformServices(looper);
@@ -174,14 +161,9 @@ namespace Xamarin.Forms
                 Show(new Dialog("prompt", a.Title, a.Message, new[] { a.Accept, a.Cancel }, a.SetResult) { Placeholder = a.Placeholder }));
             looper.Idle -= FollowPages;
             looper.Idle += FollowPages;
-            IsInitialized = true;
         }
 
-        public static void Show(Dialog dialog)
-        {
-            if (Answer != null) dialog.Answer(Answer(dialog));
-            else Dialogs.Add(dialog);
-        }
+        public static void Show(Dialog dialog) => Dialogs.Add(dialog);
 
         /// <summary>The pages on the screen, outermost first: top modal (or main page), then the pages it shows.</summary>
         public static List<Page> VisiblePages()

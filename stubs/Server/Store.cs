@@ -1,5 +1,5 @@
 // Stand-in for the DrariRix app's web API: the data it works on. The shipped data.json is read at
-// start; changes stay in memory unless the server was given a writable copy, which is then rewritten.
+// start; changes stay in memory.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -114,8 +114,6 @@ namespace Server
 		public string Token { get; set; }
 		public string UserName { get; set; }
 		public string Lng { get; set; }
-		public string Environment { get; set; }
-		public string DeviceUUID { get; set; }
 		public DateTime Expires { get; set; }
 	}
 
@@ -127,11 +125,9 @@ namespace Server
 
 	public class Store
 	{
-		static readonly JsonSerializerOptions Json = new JsonSerializerOptions { PropertyNameCaseInsensitive = true, WriteIndented = true };
+		static readonly JsonSerializerOptions Json = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
 
 		public Data Data { get; }
-		/// <summary>Where changes are written back; null keeps them in memory.</summary>
-		public string SavePath { get; }
 		public ConcurrentDictionary<string, Session> Sessions { get; } = new ConcurrentDictionary<string, Session>();
 		/// <summary>Last device trace per device id (the posted body).</summary>
 		public ConcurrentDictionary<string, JsonNode> Devices { get; } = new ConcurrentDictionary<string, JsonNode>();
@@ -142,10 +138,9 @@ namespace Server
 		public List<GateCheck> Checks { get; } = new List<GateCheck>();
 		public List<Mail> Outbox { get; } = new List<Mail>();
 
-		public Store(string dataFile, bool writable)
+		public Store(string dataFile)
 		{
 			Data = JsonSerializer.Deserialize<Data>(File.ReadAllText(dataFile), Json);
-			SavePath = writable ? dataFile : null;
 		}
 
 		/// <summary>The store of a server built by Program.Build.</summary>
@@ -163,12 +158,6 @@ namespace Server
 				return s;
 			Sessions.TryRemove(token, out _);
 			return null;
-		}
-
-		public void Save()
-		{
-			if (SavePath != null)
-				File.WriteAllText(SavePath, JsonSerializer.Serialize(Data, Json));
 		}
 	}
 }

@@ -9,23 +9,19 @@ namespace Xamarin.Essentials
 {
     public static class FileSystem
     {
-        static string appDataDirectory;
-
         /// <summary>
-        /// The app-data folder: the value set here, else env DEVICE_DATA_DIR (read on every call), else
-        /// $HOME/.draririx-device. Setting null goes back to the environment.
+        /// The app-data folder: env DEVICE_DATA_DIR (read on every call), else $HOME/.draririx-device.
         /// </summary>
         public static string AppDataDirectory
         {
             get
             {
-                var dir = appDataDirectory ?? Environment.GetEnvironmentVariable("DEVICE_DATA_DIR");
+                var dir = Environment.GetEnvironmentVariable("DEVICE_DATA_DIR");
                 if (string.IsNullOrEmpty(dir))
                     dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".draririx-device");
                 Directory.CreateDirectory(dir);
                 return dir;
             }
-            set => appDataDirectory = value;
         }
     }
 

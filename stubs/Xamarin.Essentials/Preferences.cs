@@ -9,8 +9,6 @@ namespace Xamarin.Essentials
     {
         const string FileName = "preferences.json";
 
-        public static bool ContainsKey(string key) => DataFile.Get(FileName, key) != null;
-
         public static string Get(string key, string defaultValue) => DataFile.Get(FileName, key) ?? defaultValue;
 
         public static int Get(string key, int defaultValue) =>

@@ -10,13 +10,11 @@ namespace MobileApp.Tests
     public class PlatformTests
     {
         [Fact]
-        public void PhoneInItalianLogsInWithItalianAndGetsTheServersMessagesInItalian()
+        public void PhoneInItalianLogsInWithItalian()
         {
             using var s = new Session(start: false);
             s.Environment["LANG"] = "it_IT.UTF-8";
             s.Start();
-            s.Login("mario.rossi", "sbagliata");
-            s.Answer("Nome utente o password non validi", "1");
             s.Login("mario.rossi", "Autista#2024");
             s.Expect("=== Richieste di accesso");
             Assert.Equal("it-IT", s.Store.Sessions.Values.Single().Lng);

@@ -134,9 +134,9 @@ namespace MobileApp.Tests
         }
 
         /// <summary>Asserts the screen comes to hold the text.</summary>
-        public void Expect(string text, int seconds = 30)
+        public void Expect(string text)
         {
-            if (!Sees(text, seconds))
+            if (!Sees(text))
                 Assert.Fail($"'{text}' not shown; the device printed:\n{Log}");
         }
 
@@ -148,9 +148,9 @@ namespace MobileApp.Tests
             return int.Parse(line.Trim().Split('.')[0]);
         }
 
-        public void Tap(string text, int nth = 1)
+        public void Tap(string text)
         {
-            Send("tap " + Number(text, nth));
+            Send("tap " + Number(text));
         }
 
         public void Type(string text, string value, int nth = 1) => Send($"type {Number(text, nth)} {value}");

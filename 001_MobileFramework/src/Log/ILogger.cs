@@ -9,23 +9,15 @@ namespace MobileFramework.Log
     public interface ILogger
     {
         void Trace(Func<string> message);
-        void Trace(string tag, Func<string> message);
         void Debug(Func<string> message);
-        void Debug(string tag, Func<string> message);
         void Info(Func<string> message);
-        void Info(string tag, Func<string> message);
         void Warn(Func<string> message);
         void Warn(Func<string> message, Exception e);
-        void Warn(string tag, Func<string> message);
-        void Warn(string tag, Func<string> message, Exception e);
         void Error(Func<string> message, bool showDialogIfDebug = false);
         void Error(Func<string> message, Exception e, bool showDialogIfDebug = false);
-        void Error(string tag, Func<string> message, bool showDialogIfDebug = false);
-        void Error(string tag, Func<string> message, Exception e, bool showDialogIfDebug = false);
         void Action(Action<ILogger> action);
         void ShowErrorDialogIfDebug(Func<string> message, Exception e = null);
         void TrackAzureEvent(string name, IDictionary<string, string> properties = null);
-        void TrackAzureError(Func<string> message, IDictionary<string, string> properties = null);
         void TrackAzureError(Func<string> message, Exception exception, IDictionary<string, string> properties = null);
         void TrackAnalyticsError(Func<string> message, Exception exception, IDictionary<string, string> properties = null);
         void TrackAnalyticsCustomEvent(string code, IDictionary<string, string> properties = null);

@@ -5,8 +5,5 @@ namespace MobileFramework.OnPlatform
     /// </summary>
     public interface IAudioHelper
     {
-        void PlayAudioFileAsync(string fileName);
-        bool PlayMp3File(string fileName);
-        bool PlayWavFile(string fileName);
     }
 }

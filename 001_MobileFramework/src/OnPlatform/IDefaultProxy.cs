@@ -1,12 +1,9 @@
-using System;
-
 namespace MobileFramework.OnPlatform
 {
     /// <summary>
-    /// The system proxy for a destination (the destination itself when it is not proxied).
+    /// The system proxy for a destination (DefaultProxy).
     /// </summary>
     public interface IDefaultProxy
     {
-        Uri GetDefaultProxy(Uri destination);
     }
 }

@@ -8,11 +8,6 @@ namespace MobileFramework.OnPlatform
     /// </summary>
     public interface IMicrosoftAppCenterHelper
     {
-        bool AnalyticsStarted { get; }
-        bool CrashesStarted { get; }
-        bool HasCrashedInLastSession { get; }
-        bool Started { get; }
-
         void StartAsync(string key, bool startCrashes, bool startAnalytics);
         void TrackEvent(string name, IDictionary<string, string> properties = null);
         void TrackError(Exception exception, IDictionary<string, string> properties = null);

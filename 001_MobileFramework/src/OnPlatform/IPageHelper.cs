@@ -1,14 +1,9 @@
-using Xamarin.Forms;
-
 namespace MobileFramework.OnPlatform
 {
     /// <summary>
-    /// Platform touches on the page being shown: the page is handed over, then its title.
+    /// Platform touches on the page being shown (PageHelper).
     /// </summary>
     public interface IPageHelper
     {
-        Page Page { set; }
-
-        void SetTitle(string text);
     }
 }

@@ -5,13 +5,11 @@ using Android.Content.Res;
 namespace MobileFramework.Droid.Main
 {
     /// <summary>
-    /// Knows the app's main activity (its type and, once created, the instance), builds the intent that
-    /// starts it and locks an activity's rotation.
+    /// Knows the app's main activity type and is told of the created one; builds the intent that starts it
+    /// and locks an activity's rotation.
     /// </summary>
     public interface IActivitySupport
     {
-        Activity MainActivity { get; }
-
         void RegisterMainActivity(Activity activity);
 
         System.Type MainActivityType { get; }

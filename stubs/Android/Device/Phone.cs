@@ -1,5 +1,5 @@
 // The device stand-in (no library counterpart): starts an app head as Android does and shows its pages as text.
-// Tests drive it directly; Program.cs is a thin loop over standard input.
+// Program.cs is a thin loop over standard input (the tests drive that).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,7 +24,6 @@ namespace Device
         public Looper Looper { get; }
         public bool IsRunning => ActivityThread.Activities.Count > 0 && !Process.Killed;
         public Dialog Dialog => Forms.Dialogs.LastOrDefault();
-        public Dictionary<int, Notification> Notifications => ActivityThread.NotificationManager.Notifications;
 
         /// <summary>
         /// Does what Android does: creates the app head's [Application], starts its launcher activity and runs the
@@ -46,9 +45,6 @@ namespace Device
         }
 
         public bool RunUntil(Func<bool> condition, TimeSpan timeout) => Looper.RunUntil(condition, timeout);
-
-        /// <summary>Runs the main thread until a line of the screen contains the text.</summary>
-        public bool WaitFor(string text, TimeSpan timeout) => RunUntil(() => Screen().Any(l => l.Contains(text)), timeout);
 
         public List<string> Screen() => Read().Select(i => i.Line).ToList();
 
@@ -108,8 +104,6 @@ namespace Device
             service.OnMessageReceived(new RemoteMessage(data));
             Looper.RunPending();
         }
-
-        public Element Element(int number) => Item(number).Element;
 
         class ScreenItem
         {

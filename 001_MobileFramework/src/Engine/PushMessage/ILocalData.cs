@@ -1,7 +1,3 @@
-using System;
-using System.IO;
-using Xamarin.Forms;
-
 namespace MobileFramework.Engine.PushMessage
 {
     /// <summary>
@@ -9,8 +5,5 @@ namespace MobileFramework.Engine.PushMessage
     /// </summary>
     public interface ILocalData
     {
-        ImageSource ImageSource { get; }
-
-        void ImageSourceFromStream(Func<Stream> stream);
     }
 }

@@ -5,13 +5,6 @@ namespace MobileFramework.Engine.PushMessage
     /// </summary>
     public interface IMessagePayload
     {
-        string Id { get; }
         IAlert Alert { get; }
-        string Sound { get; }
-        bool UseSound { get; }
-        int? Badge { get; }
-        string Image { get; }
-        ILocalData LocalData { get; }
-        string ChannelId { get; }
     }
 }

@@ -1,6 +1,3 @@
-using Plugin.SimpleAudioPlayer;
-using Xamarin.Essentials;
-
 namespace MobileFramework.Engine.Service
 {
     /// <summary>
@@ -8,9 +5,6 @@ namespace MobileFramework.Engine.Service
     /// </summary>
     public interface ISoundService
     {
-        ISimpleAudioPlayer CurrentPlayer { get; }
-        ISimpleAudioPlayer CreateSimpleAudioPlayer();
-        Beep Beep { get; }
     }
 
     /// <summary>
@@ -18,13 +12,7 @@ namespace MobileFramework.Engine.Service
     /// </summary>
     public interface ILaunchService
     {
-        void MakeDialCall(string number);
-        void SendEmailTo(string mailTo, string subject, string body);
-        void SendEmail(EmailMessage message);
-        void OpenDefaultBrowser(string url);
         void ApplicationSettings();
-        void LocationSettings();
-        void WiFiSettings();
     }
 
     /// <summary>
@@ -35,8 +23,6 @@ namespace MobileFramework.Engine.Service
     {
         None = 0,
         Clear = 1,
-        Black = 2,
-        Gradient = 3,
         LIGHT50 = 4,
         DARK20 = 5
     }

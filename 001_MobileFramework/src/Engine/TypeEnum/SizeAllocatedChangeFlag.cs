@@ -20,11 +20,10 @@ namespace MobileFramework.Engine.TypeEnum
 
     /// <summary>
     /// The push service a registration belongs to; numbered as Configuration.Scenario
-    /// (Apple, Google, Huawei).
+    /// (Google, Huawei).
     /// </summary>
     public enum ChannelType
     {
-        APNS = 1,
         FCM = 2,
         HMS = 3
     }

@@ -16,8 +16,6 @@ namespace MobileFramework.Engine.Utility
     /// </summary>
     public interface ICycleThread
     {
-        ICycleThread StartService();
-        void StopService();
     }
 
     /// <summary>
@@ -25,7 +23,5 @@ namespace MobileFramework.Engine.Utility
     /// </summary>
     public interface IFileUtilities
     {
-        string SaveFileFromBlob(string path, string fileName, string blobData);
-        string NormalizeFileName(string filename);
     }
 }

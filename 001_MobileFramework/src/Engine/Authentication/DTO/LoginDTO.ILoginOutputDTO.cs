@@ -7,11 +7,6 @@ namespace MobileFramework.Engine.Authentication.DTO
         /// </summary>
         public interface ILoginOutputDTO
         {
-            string Access_Token { get; }
-            string Token_Type { get; }
-            int Expire_In { get; }
-            string Menus { get; }
-            string Settings { get; }
         }
     }
 }
