@@ -68,6 +68,7 @@ namespace MobileApp.Tests
                 new DirectoryInfo(AppContext.BaseDirectory).Parent.Name, new DirectoryInfo(AppContext.BaseDirectory).Name, "Device.dll"));
             var info = new ProcessStartInfo("dotnet", $"\"{dll}\"" + (appHead != null ? $" \"{appHead}\"" : "")) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             info.Environment["DEVICE_DATA_DIR"] = DataDir;
+            info.Environment["LANG"] = "en_US.UTF-8"; // the phone's language, whatever the machine's
             foreach (var variable in Environment) info.Environment[variable.Key] = variable.Value;
             lock (output) output.Clear();
             device = Process.Start(info);
