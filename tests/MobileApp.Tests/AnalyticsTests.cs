@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Microsoft.Data.Sqlite;
 using Xunit;
 using static MobileApp.Tests.AppInfoTests;
 
@@ -18,7 +17,7 @@ namespace MobileApp.Tests
         {
             using var s = new Session();
             s.Expect("=== Accesso ===");
-            Assert.True(Wait(() => s.Store.Devices.Count == 1));
+            Assert.True(Session.Until(() => s.Store.Devices.Count == 1));
             var device = s.Store.Devices.Values.Single();
             Assert.Equal("Pixel 5", (string)device["Device"]["DeviceModel"]);
             Assert.Null(device["User"]);
@@ -27,21 +26,21 @@ namespace MobileApp.Tests
             s.Answer("Wrong user name or password", "1");
             s.Login("mario.rossi", "Autista#2024");
             s.Expect("=== Richieste di accesso");
-            Assert.True(Wait(() => (string)s.Store.Devices.Values.Single()["User"]?["Username"] == "mario.rossi"));
+            Assert.True(Session.Until(() => (string)s.Store.Devices.Values.Single()["User"]?["Username"] == "mario.rossi"));
 
             // home button and back: sleep and resume
             s.Send("home");
-            Assert.True(Wait(() => File.ReadAllText(Path.Combine(s.DataDir, "logcat.txt")).Contains("sendBufferDataAsync in application sleep")));
+            Assert.True(Session.Until(() => File.ReadAllText(Path.Combine(s.DataDir, "logcat.txt")).Contains("sendBufferDataAsync in application sleep")));
             Thread.Sleep(500);
             s.Send("home");
-            Assert.True(Wait(() => Stats(s).Any(x => (int)x["Type"] == 4)));
+            Assert.True(Session.Until(() => Stats(s).Any(x => (int)x["Type"] == 4)));
 
             var events = Stats(s).Where(x => (int)x["Type"] != 5).ToList();
             Assert.Equal(new[] { 8, 1, 3, 4 }, events.Select(x => (int)x["Type"]));
             Assert.Equal("{\"username\":\"mario.rossi\",\"code\":\"invalid_grant\",\"message\":\"Wrong user name or password\"}", events[0]["Metadata"].ToJsonString());
             Assert.Equal("mario.rossi", (string)events[1]["SubTypeCode"]);
             Assert.Equal("mario.rossi", (string)events[2]["Username"]);
-            Assert.True(Wait(() => Buffer(s).Count == 0));
+            Assert.True(Session.Until(() => Buffer(s).Count == 0));
         }
 
         [Fact]
@@ -57,21 +56,20 @@ namespace MobileApp.Tests
             s.Start();
             s.Expect("=== Accesso ===");
             // the opening of the login page, kept with its failed upload counted
-            Assert.True(Wait(() => Buffer(s).Any(r => r.Type == 5 && r.Errors > 0)));
+            Assert.True(Session.Until(() => Buffer(s).Any(r => r.Type == 5 && r.Errors > 0)));
             var kept = Buffer(s).Select(r => r.Uuid).ToList();
 
             s.Stop();
             s.SetPreference("SERVER_ADDRESS", live);
             s.Start();
-            Assert.True(Wait(() => kept.All(u => Stats(s).Any(x => (string)x["EventUUId"] == u))));
-            Assert.True(Wait(() => Buffer(s).Count == 0));
+            Assert.True(Session.Until(() => kept.All(u => Stats(s).Any(x => (string)x["EventUUId"] == u))));
+            Assert.True(Session.Until(() => Buffer(s).Count == 0));
         }
 
         /// <summary>The events waiting in the phone's Analytics table.</summary>
         static List<(int Type, int Errors, string Uuid)> Buffer(Session s)
         {
-            using var db = new SqliteConnection($"Data Source={Path.Combine(s.DataDir, "databases", "draririx.v1.db.ef")};Pooling=False");
-            db.Open();
+            using var db = s.Database("draririx.v1.db.ef");
             var cmd = db.CreateCommand();
             cmd.CommandText = "SELECT EventType, ErrorCount, EventUUId FROM Analytics";
             var rows = new List<(int, int, string)>();

@@ -29,15 +29,15 @@ namespace MobileApp.Tests
             s.Tap("tap: logoApp");
             s.Expect("label: Scenario di build");
             Assert.Equal("True", s.Preference("DEBUG_MODE"));
-            Assert.True(Wait(() => Stats(s).Any(x => (int)x["Type"] == 7 && (string)x["SubTypeCode"] == "debug-on")));
+            Assert.True(Session.Until(() => Stats(s).Any(x => (int)x["Type"] == 7 && (string)x["SubTypeCode"] == "debug-on")));
 
             s.Restart();
             s.Tap("icon F02FD");
             s.Expect("label: 1.0.0 (1) debug");
             for (int i = 0; i < 7; i++)
                 s.Tap("tap: logoApp");
-            Assert.True(Wait(() => s.Preference("DEBUG_MODE") == "False"));
-            Assert.True(Wait(() => Stats(s).Any(x => (string)x["SubTypeCode"] == "debug-off")));
+            Assert.True(Session.Until(() => s.Preference("DEBUG_MODE") == "False"));
+            Assert.True(Session.Until(() => Stats(s).Any(x => (string)x["SubTypeCode"] == "debug-off")));
         }
 
         [Fact]
@@ -89,7 +89,7 @@ namespace MobileApp.Tests
             using var s = new Session();
             s.Tap("icon F02FD");
             s.Expect("=== Informazioni ===");
-            Assert.True(Wait(() => Count(s, Loaded) == 1));
+            Assert.True(Session.Until(() => Count(s, Loaded) == 1));
             s.Send("show");
             Assert.False(s.Sees("tool: Nuova versione", 2));
 
@@ -108,7 +108,7 @@ namespace MobileApp.Tests
             int checks = Count(s, Loaded);
             s.Restart();
             s.Expect("=== Richieste di accesso");
-            Assert.True(Wait(() => Count(s, Loaded) > checks, 30));
+            Assert.True(Session.Until(() => Count(s, Loaded) > checks, 30));
             Assert.False(s.Sees("Disponibile nuova versione", 2));
         }
 
@@ -132,17 +132,5 @@ namespace MobileApp.Tests
         }
 
         static int Count(Session s, string text) => Regex.Matches(File.ReadAllText(Path.Combine(s.DataDir, "logcat.txt")), Regex.Escape(text)).Count;
-
-        internal static bool Wait(Func<bool> condition, int seconds = 15)
-        {
-            var until = DateTime.UtcNow.AddSeconds(seconds);
-            while (DateTime.UtcNow < until)
-            {
-                if (condition())
-                    return true;
-                System.Threading.Thread.Sleep(100);
-            }
-            return false;
-        }
     }
 }

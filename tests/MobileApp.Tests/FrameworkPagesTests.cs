@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Microsoft.Data.Sqlite;
 using Xunit;
 
 namespace MobileApp.Tests
@@ -52,9 +51,9 @@ namespace MobileApp.Tests
             s.Expect("row: ");
             Assert.Contains(s.Screen, l => l.Contains("Login mario.rossi"));
             s.Tap("action: Elimina");
-            Assert.True(SpinUntil(() => Scalar(s, "select count(*) from Log") == 0));
+            Assert.True(Session.Until(() => Scalar(s, "select count(*) from Log") == 0, 10));
             s.Send("pull 1");
-            Assert.True(SpinUntil(() => !s.Screen.Exists(l => l.Contains("row: "))), s.Log);
+            Assert.True(Session.Until(() => !s.Screen.Exists(l => l.Contains("row: ")), 10), s.Log);
         }
 
         [Fact]
@@ -95,13 +94,10 @@ namespace MobileApp.Tests
             s.Expect("\"PrimaryColor\": \"#263238\"");
         }
 
-        static bool SpinUntil(Func<bool> condition) => System.Threading.SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(10));
-
         /// <summary>A value read from the app's database on the phone (config AppDatabase "testapp.db").</summary>
         static long Scalar(Session s, string sql)
         {
-            using var db = new SqliteConnection($"Data Source={Path.Combine(s.DataDir, "databases", "testapp.v1.db.ef")};Pooling=False");
-            db.Open();
+            using var db = s.Database("testapp.v1.db.ef");
             using var cmd = db.CreateCommand();
             cmd.CommandText = sql;
             return (long)cmd.ExecuteScalar();

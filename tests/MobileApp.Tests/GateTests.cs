@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Microsoft.Data.Sqlite;
@@ -161,12 +160,7 @@ namespace MobileApp.Tests
             return s;
         }
 
-        static SqliteConnection GateDb(Session s)
-        {
-            var db = new SqliteConnection($"Data Source={Path.Combine(s.DataDir, "databases", "draririx.gate.v1.db.ef")};Pooling=False");
-            db.Open();
-            return db;
-        }
+        static SqliteConnection GateDb(Session s) => s.Database("draririx.gate.v1.db.ef");
 
         /// <summary>A history row as the app writes it (Insert in UTC).</summary>
         static void Insert(Session s, string user, string trip, string status, DateTime insert, DateTime? tripDate = null)

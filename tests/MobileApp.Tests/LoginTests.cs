@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Xunit;
 
 namespace MobileApp.Tests
@@ -86,7 +85,7 @@ namespace MobileApp.Tests
             s.Send("menu");
             s.Tap("row: Logout");
             s.Expect("=== Accesso ===");
-            Assert.True(SpinWait.SpinUntil(() => s.Store.Sessions.IsEmpty, 10000), "the server still holds the session");
+            Assert.True(Session.Until(() => s.Store.Sessions.IsEmpty, 10), "the server still holds the session");
 
             // nothing cached any more: the next start shows the login page again
             s.Restart();

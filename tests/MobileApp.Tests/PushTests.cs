@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Microsoft.Data.Sqlite;
 using Server;
 using Xunit;
 
@@ -25,7 +24,7 @@ namespace MobileApp.Tests
         public void FirstStartSendsThePushTokenToTheServer()
         {
             using var s = new Session();
-            Assert.True(SpinUntil(() => !s.Store.Registrations.IsEmpty), s.Log);
+            Assert.True(Session.Until(() => !s.Store.Registrations.IsEmpty), s.Log);
             var info = s.Store.Registrations.Values.Single()["RegistrationsInfo"].AsArray().Single();
             Assert.Equal(2, (int)info["Type"]); // FCM
             Assert.Equal(File.ReadAllText(Path.Combine(s.DataDir, "fcm_token")), (string)info["Code"]);
@@ -38,13 +37,13 @@ namespace MobileApp.Tests
             s.Store.FindUser("luca.bianchi").MustChangePassword = false;
             s.Login("mario.rossi", "Autista#2024");
             s.Expect(Home);
-            Assert.True(SpinUntil(() => Messages(s, "DrariRix").SequenceEqual(new[] { Welcome, Hours })), s.Log);
+            Assert.True(Session.Until(() => Messages(s, "DrariRix").SequenceEqual(new[] { Welcome, Hours })), s.Log);
 
             s.Send("menu");
             s.Tap("row: Logout");
             s.Login("luca.bianchi", "Primo#Accesso1");
             s.Expect(Home);
-            Assert.True(SpinUntil(() => Messages(s, "DrariRix").SequenceEqual(new[] { LucaWelcome })), s.Log);
+            Assert.True(Session.Until(() => Messages(s, "DrariRix").SequenceEqual(new[] { LucaWelcome })), s.Log);
         }
 
         [Fact]
@@ -53,7 +52,7 @@ namespace MobileApp.Tests
             using var s = new Session();
             s.Login("mario.rossi", "Autista#2024");
             s.Expect(Home);
-            Assert.True(SpinUntil(() => Messages(s, "DrariRix").Count == 2), s.Log);
+            Assert.True(Session.Until(() => Messages(s, "DrariRix").Count == 2), s.Log);
 
             // In the background: a notification, no alert, no pull.
             s.Send("home");
@@ -85,18 +84,18 @@ namespace MobileApp.Tests
 
             // Deleted on the phone only.
             s.Tap("action: Rimuovi");
-            Assert.True(SpinUntil(() => !s.Screen.Exists(l => l.Contains("row: Avviso"))), s.Log);
+            Assert.True(Session.Until(() => !s.Screen.Exists(l => l.Contains("row: Avviso"))), s.Log);
             Assert.Equal(new[] { Welcome, Hours }, Messages(s, "testapp"));
 
             // The image opens full size; the server is told it was viewed, and read.
             s.Tap("tap: MessageListCell");
             s.Expect("=== Orari ===");
-            Assert.True(SpinUntil(() => Message(s, Hours).ImageViewed != null && Message(s, Hours).Read != null), s.Log);
+            Assert.True(Session.Until(() => Message(s, Hours).ImageViewed != null && Message(s, Hours).Read != null), s.Log);
             s.Tap("tool: Chiudi");
 
             // Tapping a message reads it; the server is told.
             s.Tap("tap: Benvenuto");
-            Assert.True(SpinUntil(() => Message(s, Welcome).Read != null), s.Log);
+            Assert.True(Session.Until(() => Message(s, Welcome).Read != null), s.Log);
             Assert.Null(Message(s, notice).Read);
             s.Send("back");
             s.Expect("tool: Notifiche [icon F009A "); // bell: nothing left to read
@@ -113,14 +112,10 @@ namespace MobileApp.Tests
             return uuid;
         }
 
-        /// <summary>Waits for the condition; one that throws (the database not made yet) is not met.</summary>
-        static bool SpinUntil(Func<bool> condition) => System.Threading.SpinWait.SpinUntil(() => { try { return condition(); } catch (SqliteException) { return false; } }, TimeSpan.FromSeconds(15));
-
         /// <summary>The uuids of the messages in the phone's Message table (not deleted), by uuid.</summary>
         static List<string> Messages(Session s, string app)
         {
-            using var db = new SqliteConnection($"Data Source={Path.Combine(s.DataDir, "databases", app.ToLowerInvariant() + ".v1.db.ef")};Pooling=False");
-            db.Open();
+            using var db = s.Database(app.ToLowerInvariant() + ".v1.db.ef");
             using var cmd = db.CreateCommand();
             cmd.CommandText = "select Uuid from Message where Deleted is null order by Uuid";
             var uuids = new List<string>();

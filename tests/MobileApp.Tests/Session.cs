@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Data.Sqlite;
 using Newtonsoft.Json;
 using Server;
 using Xunit;
@@ -122,16 +123,34 @@ namespace MobileApp.Tests
         }
 
         /// <summary>Waits until the screen (or, with log, anything printed) holds the text.</summary>
-        public bool Sees(string text, int seconds = 30, bool log = false)
+        public bool Sees(string text, int seconds = 30, bool log = false) =>
+            Until(() => log ? Log.Contains(text) : Screen.Any(l => l.Contains(text)), seconds);
+
+        /// <summary>Waits until the condition holds; one that meets a database error (a table the app has not
+        /// made yet) is not met yet.</summary>
+        public static bool Until(Func<bool> condition, int seconds = 15)
         {
             var until = DateTime.UtcNow.AddSeconds(seconds);
             while (DateTime.UtcNow < until)
             {
-                if (log ? Log.Contains(text) : Screen.Any(l => l.Contains(text)))
-                    return true;
+                try
+                {
+                    if (condition())
+                        return true;
+                }
+                catch (SqliteException) { }
                 Thread.Sleep(50);
             }
             return false;
+        }
+
+        /// <summary>A database of the phone (databases/<paramref name="file"/>), opened unpooled, so the app goes on
+        /// using it.</summary>
+        public SqliteConnection Database(string file)
+        {
+            var db = new SqliteConnection($"Data Source={Path.Combine(DataDir, "databases", file)};Pooling=False");
+            db.Open();
+            return db;
         }
 
         /// <summary>Asserts the screen comes to hold the text.</summary>

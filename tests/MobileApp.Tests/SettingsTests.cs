@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading;
 using Xunit;
 
 namespace MobileApp.Tests
@@ -45,7 +44,7 @@ namespace MobileApp.Tests
             s.Tap("label: Automatica");
             s.Answer("[sheet] Lingua", "Italiano (Italia)");
             s.Answer("L'APPLICAZIONE DEVE ESSERE RIAVVIATA", "No, grazie");
-            Assert.True(SpinWait.SpinUntil(() => !s.Screen.Any(l => l.StartsWith("[alert]")), 10000));
+            Assert.True(Session.Until(() => !s.Screen.Any(l => l.StartsWith("[alert]")), 10));
             Assert.Null(s.Preference("USER_CULTURE"));
 
             // Confirmed: the app closes; the next start takes the choice as the user's language.
