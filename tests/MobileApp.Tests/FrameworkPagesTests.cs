@@ -6,7 +6,7 @@ namespace MobileApp.Tests
 {
     /// <summary>
     /// The framework pages DrariRix does not map, reached through the mapping of another app on the framework
-    /// (tests/TestApp): password recovery, grid menu, log history, share app, cache panel, Bootcamp theme.
+    /// (tests/TestApp): password recovery, grid menu, log history, share app, profile, cache panel, Bootcamp theme.
     /// </summary>
     public class FrameworkPagesTests
     {
@@ -63,6 +63,16 @@ namespace MobileApp.Tests
             s.Tap("label: SHARE");
             Assert.True(s.Sees("[share]", log: true), s.Log);
             Assert.Contains("https://example.org/testapp", s.Log);
+        }
+
+        [Fact]
+        public void ProfileTileShowsTheUserAsTheServerHoldsIt()
+        {
+            using var s = LoggedIn();
+            s.Tap("label: PROFILE");
+            s.Expect("label: Mario Rossi");
+            s.Expect("label: mario.rossi@example.com");
+            s.Expect("label: +39 045 0000001");
         }
 
         [Fact]

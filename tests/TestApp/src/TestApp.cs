@@ -8,8 +8,10 @@ using MobileFramework.Engine.Authentication;
 using MobileFramework.Engine.Module;
 using MobileFramework.Engine.Picture;
 using MobileFramework.Log;
+using Module.Core.Info.Short;
 using Module.Core.Login;
 using Module.Core.Menu.Main;
+using Module.DataController;
 using Xamarin.Forms;
 using static MobileFramework.Engine.Authentication.DTO.LoginDTO;
 
@@ -17,7 +19,7 @@ namespace MobileApp.Tests
 {
     /// <summary>
     /// Another app on the framework, for the tests: it maps the framework pages DrariRix leaves out (password
-    /// recovery, grid menu, log history, share app, cache panel; Bootcamp is on in its config).
+    /// recovery, grid menu, log history, share app, profile, cache panel; Bootcamp is on in its config).
     /// </summary>
     public class TestApp : AppBase
     {
@@ -27,7 +29,7 @@ namespace MobileApp.Tests
 
         protected override void Initialize() { }
 
-        public override IUserInfoDataController UserInfoDataController => null;
+        public override IUserInfoDataController UserInfoDataController => new QuasaniaUserInfoDataController();
 
         protected override void ApplicationMapping(ModuleMapping moduleMapping, SettingsComposition settingsComposition, IFlyoutMenu flyoutMenu)
         {
@@ -46,6 +48,7 @@ namespace MobileApp.Tests
             var logoutServDesc = moduleMapping.Setup.AddLogoutService(new LogoutServiceDescriptor(LoggedMenuService.NAME));
             moduleMapping.AddDescriptor(new LogHistoryServiceDescriptor());
             moduleMapping.AddDescriptor(new ShareAppServiceDescriptor(() => "https://example.org/testapp"));
+            moduleMapping.AddService(() => new UserInfoShortService(), UserInfoShortService.NAME);
 
             settingsComposition.Add(typeof(CacheSetupView));
 
@@ -59,6 +62,7 @@ namespace MobileApp.Tests
             var menu = new MobileMenuRoot();
             menu.AddVoice(LogHistoryService.NAME, () => "Log");
             menu.AddVoice(ShareAppService.NAME, () => "Share");
+            menu.AddVoice(UserInfoShortService.NAME, () => "Profile");
             return menu;
         }
 
