@@ -5,6 +5,7 @@ namespace MobileFramework.Engine.Service
     /// </summary>
     public interface ISoundService
     {
+        Beep Beep { get; }
     }
 
     /// <summary>
