@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Forms.Platform.Android: the activity that hosts a Forms app, colour conversion, drawable
-// lookup and the renderer/effect bases 002 derives from. Called members only: no renderer is ever created here,
+// lookup, the renderer/effect bases 002 derives from and the attribute that registers its renderers. Called members only: no renderer is ever created here,
 // since the headless platform (Headless.cs) draws nothing.
 using System.ComponentModel;
 using System.Threading.Tasks;
@@ -104,6 +104,16 @@ namespace Xamarin.Forms.Platform.Android
     public class WebViewRenderer : ViewRenderer<WebView, global::Android.Webkit.WebView> { public WebViewRenderer(Context context) : base(context) { } }
 
     public abstract class PlatformEffect : PlatformEffect<global::Android.Views.ViewGroup, global::Android.Views.View> { }
+}
+
+namespace Xamarin.Forms
+{
+    /// <summary>Registers a renderer for an element (read by the platform's registrar, which the headless one has not).</summary>
+    [System.AttributeUsage(System.AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class ExportRendererAttribute : HandlerAttribute
+    {
+        public ExportRendererAttribute(System.Type handler, System.Type target) : base(handler, target) { }
+    }
 }
 
 namespace Xamarin.Forms.Platform.Android.AppCompat

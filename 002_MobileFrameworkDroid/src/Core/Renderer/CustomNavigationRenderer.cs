@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: ExportRenderer(typeof(MobileFramework.Core.StandardPage.CustomNavigationPage), typeof(MobileFramework.Droid.Core.Renderer.CustomNavigationRenderer))]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     /// <summary>

@@ -5,6 +5,8 @@ using Android.Content;
 using Plugin.CurrentActivity;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(EButton), typeof(MobileFramework.Droid.Core.Renderer.EButtonRenderer))]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     public class EButtonRenderer : Xamarin.Forms.Platform.Android.ButtonRenderer

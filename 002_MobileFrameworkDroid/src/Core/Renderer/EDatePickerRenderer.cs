@@ -4,6 +4,8 @@ using Plugin.CurrentActivity;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(EDatePicker), typeof(MobileFramework.Droid.Core.Renderer.EDatePickerRenderer))]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     /// <summary>

@@ -3,6 +3,8 @@ using Xamarin.Forms;
 using Android.Text;
 using Android.Widget;
 
+[assembly: ExportRenderer(typeof(EDecimalEntry), typeof(MobileFramework.Droid.Core.Renderer.EDecimalEntryRender))]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     public class EDecimalEntryRender : EEntryRenderer

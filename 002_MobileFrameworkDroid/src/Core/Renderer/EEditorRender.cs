@@ -12,6 +12,8 @@ using System.ComponentModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(EEditor), typeof(MobileFramework.Droid.Core.Renderer.EEditorRender))]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     /// <summary>

@@ -3,6 +3,8 @@ using Xamarin.Forms;
 using Android.Text;
 using Android.Widget;
 
+[assembly: ExportRenderer(typeof(EInt32Entry), typeof(MobileFramework.Droid.Core.Renderer.EInt32EntryRender))]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     public class EInt32EntryRender : EEntryRenderer

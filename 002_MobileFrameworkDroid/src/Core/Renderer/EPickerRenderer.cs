@@ -5,6 +5,8 @@ using System.ComponentModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(EPicker), typeof(MobileFramework.Droid.Core.Renderer.EPickerRenderer))]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     /// <summary>

@@ -8,6 +8,8 @@ using Plugin.CurrentActivity;
 using Xamarin.Forms.Platform.Android;
 using Switch = Xamarin.Forms.Switch;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(ESwitch), typeof(MobileFramework.Droid.Core.Renderer.ESwitchRenderer))]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     public class ESwitchRenderer : Xamarin.Forms.Platform.Android.SwitchRenderer

@@ -4,6 +4,8 @@ using Plugin.CurrentActivity;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ETimePicker), typeof(MobileFramework.Droid.Core.Renderer.ETimePickerRenderer))]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     /// <summary>

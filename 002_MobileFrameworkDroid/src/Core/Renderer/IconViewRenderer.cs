@@ -5,6 +5,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AColor = Android.Graphics.Color;
 
+[assembly: ExportRenderer(typeof(MobileFramework.Core.Renderer.IconView), typeof(MobileFramework.Droid.Core.Renderer.IconViewRenderer))]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     /// <summary>

@@ -3,6 +3,8 @@ using Plugin.CurrentActivity;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ShowPdfWebView), typeof(MobileFramework.Droid.Core.Renderer.ShowPdfWebViewRenderer))]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     /// <summary>

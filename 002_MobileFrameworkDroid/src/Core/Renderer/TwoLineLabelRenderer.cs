@@ -6,6 +6,8 @@ using MobileFramework.Core.Renderer;
 using Plugin.CurrentActivity;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(TwoLineLabel), typeof(MobileFramework.Droid.Core.Renderer.TwoLineLabelRenderer))]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     /// <summary>

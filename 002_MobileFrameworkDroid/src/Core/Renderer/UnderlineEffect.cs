@@ -4,6 +4,9 @@ using System.ComponentModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ResolutionGroupName(MobileFramework.Core.Renderer.UnderlineEffect.EffectNamespace)]
+[assembly: ExportEffect(typeof(MobileFramework.Droid.Core.Renderer.UnderlineEffect), "UnderlineEffect")]
+
 namespace MobileFramework.Droid.Core.Renderer
 {
     public class UnderlineEffect : PlatformEffect
