@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Forms.Platform.Android: the activity that hosts a Forms app, colour conversion, drawable
-// lookup, the renderer/effect bases 002 derives from and the attribute that registers its renderers. Called members only: no renderer is ever created here,
-// since the headless platform (Headless.cs) draws nothing.
+// lookup, the renderer/effect bases 002 derives from and the attribute that registers its renderers. Called
+// members only: no renderer is ever created here, since the headless platform (Headless.cs) draws nothing.
 using System.ComponentModel;
 using System.Threading.Tasks;
 using Android.Content;
