@@ -64,8 +64,8 @@ namespace MobileFramework.Configuration
         }
         public Color ThemeSwitch(Func<Color?> light, Func<Color?> dark)
         {
-            if (Designer.DesignData.CurrentThemeData.Apparence == Apparence.Dark) return dark.Invoke().Value;
-            else return light.Invoke().Value;
+            if (Designer.DesignData.CurrentThemeData.Apparence == Apparence.Dark) return dark.Invoke() ?? Color.Default;
+            else return light.Invoke() ?? Color.Default;
         }
         public Color WorkaroundColor(Color? color, Color? defaultColor, Color workaroundColor )
             => color ?? defaultColor ?? workaroundColor;
