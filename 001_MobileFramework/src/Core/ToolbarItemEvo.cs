@@ -134,7 +134,7 @@ namespace MobileFramework.Core
                         toolbarItems.Clear();
                         toolbarItemList.ForEach(x => { if (x.IsVisible) { toolbarItems.Add(x); } });
                     }
-                    else
+                    else if (item.IsVisible && !toolbarItems.Contains(item))
                     {
                         toolbarItems.Add(item);
                     }
@@ -220,9 +220,9 @@ namespace MobileFramework.Core
             {
                 var toolbarItemList = item.GetToolbarItemList();
 
-                // Becoming visible, or any change while the item is absent from the toolbar,
-                // rebuilds the toolbar or adds the item.
-                if ((bool)newvalue || !pageToolbarItems.Contains(item))
+                // Becoming visible, or any change while the item is absent from a toolbar backed
+                // by an ordered list, rebuilds the toolbar or adds the item.
+                if ((bool)newvalue || (toolbarItemList != null && !pageToolbarItems.Contains(item)))
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
