@@ -70,7 +70,8 @@ namespace MobileFramework.Core.Utility.Pickers
                 foreach (var item in Source)
                 {
                     var lbl = GetPickerLabel(item);
-                    reverseDictionary.Add(lbl, item);
+                    if (!reverseDictionary.ContainsKey(lbl))
+                        reverseDictionary.Add(lbl, item);
                     Picker.Items.Add(lbl);
                 }
 
