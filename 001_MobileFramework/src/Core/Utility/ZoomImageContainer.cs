@@ -17,14 +17,15 @@ namespace MobileFramework.Core.Utility
         public static readonly BindableProperty SourceProperty = BindableProperty.Create(
           propertyName: nameof(Source),
           returnType: typeof(ImageSource),
-          declaringType: typeof(ZoomImageContainer));
+          declaringType: typeof(ZoomImageContainer),
+          propertyChanged: (bindable, oldValue, newValue) =>
+              ((ZoomImageContainer)bindable).Content = new Image() { Source = (ImageSource)newValue });
         public ImageSource Source
         {
             get => (ImageSource)GetValue(SourceProperty);
             set
             {
                 SetValue(SourceProperty, value);
-                Content = new Image() { Source = value };
             }
         }
 
