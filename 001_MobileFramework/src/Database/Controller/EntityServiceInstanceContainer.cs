@@ -31,12 +31,13 @@ namespace MobileFramework.Database.Controller
         }
 
         /// <summary>
-        /// A missing or null entry stores default(T) under that name and returns it. Reads take no
-        /// lock, unlike Set.
+        /// A missing or null entry stores default(T) under that name and returns it. Reads take the
+        /// same lock as Set.
         /// </summary>
         public T Get<T>([CallerMemberName] string propertyName = "")
         {
-            stock.TryGetValue(propertyName, out var result);
+            object result;
+            lock (stock) stock.TryGetValue(propertyName, out result);
 
             if (result == null)
             {
@@ -51,7 +52,8 @@ namespace MobileFramework.Database.Controller
         /// </summary>
         public T Get<T>(T defaultValue, [CallerMemberName] string propertyName = "")
         {
-            stock.TryGetValue(propertyName, out var result);
+            object result;
+            lock (stock) stock.TryGetValue(propertyName, out result);
 
             if (result == null)
             {
@@ -64,7 +66,7 @@ namespace MobileFramework.Database.Controller
 
         public void Clear()
         {
-            stock.Clear();
+            lock (stock) stock.Clear();
         }
     }
 }
