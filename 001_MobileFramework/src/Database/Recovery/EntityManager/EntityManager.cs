@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Threading.Tasks;
 
 
 
@@ -89,11 +90,12 @@ namespace MobileFramework.Database.Recovery.EntityManager
                 // single Insert.
                 items = items.Select(r => { r.Timestamp = DateTimeUTC.Now.Value; return r; }).ToList();
                 var r = Database.InsertAllAsync(items, true).ContinueWith(t => follow?.Invoke(t.Result));
-                // In async mode the task is not awaited, so the Exception check below usually sees
-                // nothing and later failures go unreported.
+                // In async mode the task is not awaited; failures are reported from a continuation.
                 if (!async)
                     r.Wait();
-                if (r.Exception != null)
+                else
+                    r.ContinueWith(t => { LogError(() => "Error insert data in database", t.Exception); onError?.Invoke(t.Exception); }, TaskContinuationOptions.OnlyOnFaulted);
+                if (!async && r.Exception != null)
                 {
                     LogError(() => "Error insert data in database", r.Exception);
                     onError?.Invoke(r.Exception);
@@ -110,12 +112,11 @@ namespace MobileFramework.Database.Recovery.EntityManager
             InnerUpdateOrInsert(item, false, follow, onError);
 
         public void UpdateOrInsertAsync(E item, Action<int, bool> follow = null, Action<Exception, bool> onError = null) =>
-            InnerUpdateOrInsert(item, true, follow, onError);
+            Task.Run(() => InnerUpdateOrInsert(item, false, follow, onError));
 
         private void InnerUpdateOrInsert(E item, bool async, Action<int, bool> follow = null, Action<Exception, bool> onError = null)
         {
-            // Set inside the continuation; in async mode it is read before the update finishes, so
-            // an insert is also attempted.
+            // Set inside the continuation and read after the update has been waited on.
             bool updated = false;
             void error(Exception e, bool inserting)
             {
@@ -249,7 +250,9 @@ namespace MobileFramework.Database.Recovery.EntityManager
                 var r = Database.DeleteAsync<E>(primaryKey);
                 if (!async)
                     r.Wait();
-                if (r.Exception != null)
+                else
+                    r.ContinueWith(t => error(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
+                if (!async && r.Exception != null)
                     error(r.Exception);
             }
             catch (Exception e)
@@ -297,7 +300,9 @@ namespace MobileFramework.Database.Recovery.EntityManager
                                 .ContinueWith(t => responseOk(t.Result));
                 if (!async)
                     r.Wait();
-                if (r.Exception != null)
+                else
+                    r.ContinueWith(t => error(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
+                if (!async && r.Exception != null)
                     error(r.Exception);
             }
             catch (Exception e)
@@ -340,7 +345,9 @@ namespace MobileFramework.Database.Recovery.EntityManager
                                 });
                 if (!async)
                     r.Wait();
-                if (r.Exception != null)
+                else
+                    r.ContinueWith(t => error(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
+                if (!async && r.Exception != null)
                     error(r.Exception);
             }
             catch (Exception e)
