@@ -68,9 +68,8 @@ namespace MobileFramework.Database.Recovery.Service
             this.logger.Info(() => "Dictionary recovery");
             AppEngine.Instance.DatabaseContextCollection.AppController.DictionaryContext(service =>
             {
-                // The marker is written before the entries, so a later run treats the move as done
-                // even if a copy below throws.
-                service.UpdateOrInsert(new MobileFramework.Database.Entity.v2.DictionaryEntity("recovery", true), true);
+                // The marker is written after the entries, so a later run treats the move as done
+                // only if every copy below succeeded.
                 dictTableManager.FindByKey("auth.token", (record) =>
                 {
                     service.UpdateOrInsert(new MobileFramework.Database.Entity.v2.DictionaryEntity(record.Key, record.Value, record.Group), true);
@@ -84,11 +83,16 @@ namespace MobileFramework.Database.Recovery.Service
                     service.UpdateOrInsert(new MobileFramework.Database.Entity.v2.DictionaryEntity(record.Key, record.Value, record.Group), true);
                 });
                 // This key is read a second time and its value parsed as a DateTimeUTC, replacing
-                // the string copy written above; a value that does not parse throws out of the
-                // whole recovery.
+                // the string copy written above; a value that does not parse keeps the string copy.
                 dictTableManager.FindByKey("auth.token.type", (record) =>
                 {
-                    service.UpdateOrInsert(new MobileFramework.Database.Entity.v2.DictionaryEntity(record.Key, Utility.DateTimeUTC.Parse(record.Value), record.Group), true);
+                    try
+                    {
+                        service.UpdateOrInsert(new MobileFramework.Database.Entity.v2.DictionaryEntity(record.Key, Utility.DateTimeUTC.Parse(record.Value), record.Group), true);
+                    }
+                    catch (Exception)
+                    {
+                    }
                 });
                 dictTableManager.FindByKey("auth.last.custom", (record) =>
                 {
@@ -116,6 +120,7 @@ namespace MobileFramework.Database.Recovery.Service
                 {
                     service.UpdateOrInsert(new MobileFramework.Database.Entity.v2.DictionaryEntity(record.Key, record.Value, record.Group), true);
                 });
+                service.UpdateOrInsert(new MobileFramework.Database.Entity.v2.DictionaryEntity("recovery", true), true);
             });
         }
 
