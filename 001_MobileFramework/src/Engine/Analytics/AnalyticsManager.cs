@@ -300,9 +300,12 @@ namespace MobileFramework.Engine.Analytics
 					AppController.NewContext<AnalyticsEntityService>(service =>
 					{
 						service.InsertList(activities, true);
-						// The buffer is replaced only after InsertList returns; if the insert
+						// The inserted events leave the buffer only after InsertList returns; if the insert
 						// throws, the buffered events are kept and retried with the next event.
-						buffer = new List<AnalyticsEntity>();
+						lock (synclock)
+						{
+							buffer.RemoveAll(activities.Contains);
+						}
 						BufferCount = service.Count();
 					});
 				}
