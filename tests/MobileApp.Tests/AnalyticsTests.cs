@@ -36,7 +36,7 @@ namespace MobileApp.Tests
             Assert.True(Session.Until(() => Stats(s).Any(x => (int)x["Type"] == 4)));
 
             var events = Stats(s).Where(x => (int)x["Type"] != 5).ToList();
-            Assert.Equal(new[] { 8, 1, 3, 4 }, events.Select(x => (int)x["Type"]));
+            Assert.Equal(new[] { 9, 1, 3, 4 }, events.Select(x => (int)x["Type"]));
             Assert.Equal("{\"username\":\"mario.rossi\",\"code\":\"invalid_grant\",\"message\":\"Wrong user name or password\"}", events[0]["Metadata"].ToJsonString());
             Assert.Equal("mario.rossi", (string)events[1]["SubTypeCode"]);
             Assert.Equal("mario.rossi", (string)events[2]["Username"]);

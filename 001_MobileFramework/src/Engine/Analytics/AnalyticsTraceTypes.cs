@@ -13,7 +13,7 @@ public enum AnalyticsTraceTypes
     ViewIn,
     ViewOut,
     Custom,
-    LoginError,
+    LoginError = 9,
     Error = 10,
     Localization = 11,
     Upgrade = 12
