@@ -84,12 +84,17 @@ namespace MobileFramework.Engine
                
                 logger.Info(() => TAG + $"Running '{bean.Name}', next delay {bean.Duration.TotalSeconds} seconds");
 
-                bean.Action();
-
-                AppEngine.AsyncAction(bean.Duration, ()=>
+                try
                 {
-                    Start(true);
-                });
+                    bean.Action();
+                }
+                finally
+                {
+                    AppEngine.AsyncAction(bean.Duration, ()=>
+                    {
+                        Start(true);
+                    });
+                }
             }
         }
 
