@@ -79,6 +79,7 @@ namespace MobileFramework.Engine.Authentication
         protected void AccessTokenUpdate(string accessToken, string tokenType)
         {
             Database.Entity.v2.DictionaryEntity record;
+            ResetAuthenticator();
             if (string.IsNullOrWhiteSpace(accessToken))
             {
                 AccessToken = null;
@@ -445,9 +446,9 @@ namespace MobileFramework.Engine.Authentication
                         }
                     }
 
-                    if (Menu == null || Menu.IsEmpty)
+                    if ((Menu == null || Menu.IsEmpty) && GetStaticMenu != null)
                     {
-                        // This requires a non-null GetStaticMenu. The constructor leaves the
+                        // This is skipped when GetStaticMenu is null. The constructor leaves the
                         // property unset when no delegate is passed.
                         Menu = GetStaticMenu.Invoke(result.ResponseData);
                         Logger.Instance.Debug(() => $"Get static menu build in app!");
@@ -820,6 +821,7 @@ namespace MobileFramework.Engine.Authentication
         public void RegisterChangedPassword(string username, string password)
         {
             loginInfo.RegisterChangedPassword(username, password);
+            ResetAuthenticator();
         }
 
         public void FlushPreviousSessionData()
