@@ -46,7 +46,7 @@ namespace MobileFramework.Engine.Module
         /// <summary>
         /// The action runs only for mapped modules; an unmapped one keeps its Show flag false and
         /// image null. The picture is cast to PictureFont, and a picture of any other type gives
-        /// null here and a failing call.
+        /// a null image source.
         /// </summary>
         void SetupImageCommand(string moduleName, Action<bool, ImageSource> action)
         {
@@ -56,7 +56,7 @@ namespace MobileFramework.Engine.Module
             {
                 var descriptor = mapping.GetDescriptor(moduleName);
                 var graph = descriptor.Picture();
-                var imgSource = (graph as PictureFont).FontImageSource(28, Configuration.Designer.ActionIconDefaultColor);
+                var imgSource = (graph as PictureFont)?.FontImageSource(28, Configuration.Designer.ActionIconDefaultColor);
                 action( show, imgSource);
             }
         }
