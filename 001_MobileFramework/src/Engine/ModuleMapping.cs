@@ -129,6 +129,10 @@ namespace MobileFramework.Engine
 
         private IAppModule AddModuleFromDescriptor(IAppModule module, IPicture defaultPicture = null, string name = null)
         {
+            if (module == null)
+            {
+                return null;
+            }
             // When no name is given, the module's own Name is used as the key.
             if (string.IsNullOrWhiteSpace(name))
             {
