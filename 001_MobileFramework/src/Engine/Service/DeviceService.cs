@@ -14,13 +14,13 @@ namespace MobileFramework.Engine.Service
         /// Pixels divided by density give device-independent units; for example 1920 at density 3
         /// gives 640.
         /// </summary>
-        public int FullDrawableGridHeight => Convert.ToInt32(MainDisplay.Height / MainDisplay.Density);
-        public int FullDrawableGridWidth => Convert.ToInt32(MainDisplay.Width / MainDisplay.Density);
+        public int FullDrawableGridHeight => Convert.ToInt32(DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density);
+        public int FullDrawableGridWidth => Convert.ToInt32(DeviceDisplay.MainDisplayInfo.Width / DeviceDisplay.MainDisplayInfo.Density);
         public int DrawableGridWidth => Display.DrawableGridWidth;
         public int DrawableGridHeight => Display.DrawableGridHeight;
 
-        public DisplayOrientation Orientation => MainDisplay.Orientation;
-        public DisplayRotation Rotation => MainDisplay.Rotation;
+        public DisplayOrientation Orientation => DeviceDisplay.MainDisplayInfo.Orientation;
+        public DisplayRotation Rotation => DeviceDisplay.MainDisplayInfo.Rotation;
 
         public IDisplay Display { get; private set; }
         public DisplayInfo MainDisplay { get; private set; }
