@@ -41,77 +41,73 @@ namespace MobileFramework.Engine.Service
         {
             Task parent = null;
 
-            // Disposing the returned dialog when the using block ends closes it right away,
-            // whatever the counter is.
-            using (Show(message, interaction, backgroundcolor, foregroundColor))
+            // The dialog is closed by Hide once the counter is back to zero.
+            Show(message, interaction, backgroundcolor, foregroundColor);
+            try
             {
-                try
-                {
-                    parent = Task.WhenAll(tasks).ContinueWith(x =>
-                        {
-                            Hide();
-                        });
-                }
-                catch (Exception e)
-                {
-                    logger.Error(() => { return $"Error in StartTaskWithLoadingDialog internal task list{e.Message}"; }, e, true);
-                    Hide();
-                }
+                parent = Task.WhenAll(tasks).ContinueWith(x =>
+                    {
+                        Hide();
+                    });
+            }
+            catch (Exception e)
+            {
+                logger.Error(() => { return $"Error in StartTaskWithLoadingDialog internal task list{e.Message}"; }, e, true);
+                Hide();
             }
 
-            // Task.WhenAll and ContinueWith return tasks that are already scheduled, so Start here
-            // raises an exception that is not caught.
-            parent?.Start();
+            // Task.WhenAll and ContinueWith return tasks that are already scheduled, so Start is
+            // called only on a task that has not been scheduled yet.
+            if (parent?.Status == TaskStatus.Created)
+            {
+                parent.Start();
+            }
         }
 
         public async void StartTaskWithWaiting(Task task, string message = null, bool interaction = false, System.Drawing.Color? backgroundcolor = null, System.Drawing.Color? foregroundColor = null)
         {
             if (task == null) { return; }
 
-            using (Show(message, interaction, backgroundcolor, foregroundColor))
+            Show(message, interaction, backgroundcolor, foregroundColor);
+            try
             {
-                try
+                // Hide runs whether the task succeeds or fails; the task's exception is then
+                // read and logged, not rethrown.
+                await task.ContinueWith(x =>
                 {
-                    // Hide runs whether the task succeeds or fails; the task's exception is then
-                    // read and logged, not rethrown.
-                    await task.ContinueWith(x =>
-                    {
-                        Hide();
-                    });
-
-                    if (task.Exception != null)
-                    {
-                        var exception = task.Exception.InnerException ?? task.Exception;
-                        logger.Error(() => { return $"Error in internal action: {exception.Message}"; }, exception, true);
-                    }
-                }
-                catch (Exception e)
-                {
-                    logger.Error(() => { return $"Error in StartTaskWithLoadingDialog internal task{e.Message}"; }, e, true);
                     Hide();
+                });
+
+                if (task.Exception != null)
+                {
+                    var exception = task.Exception.InnerException ?? task.Exception;
+                    logger.Error(() => { return $"Error in internal action: {exception.Message}"; }, exception, true);
                 }
+            }
+            catch (Exception e)
+            {
+                logger.Error(() => { return $"Error in StartTaskWithLoadingDialog internal task{e.Message}"; }, e, true);
+                Hide();
             }
         }
 
         public void StartTaskWithWaiting(Action action, string message = null, bool interaction = false, System.Drawing.Color? backgroundcolor = null, System.Drawing.Color? foregroundColor = null)
         {
-            using (Show(message, interaction, backgroundcolor, foregroundColor))
+            Show(message, interaction, backgroundcolor, foregroundColor);
+            try
             {
-                try
-                {
-                    action.Invoke();
-                }
-                catch (Exception e)
-                {
-                    logger.Error(() => { return $"Error in StartTaskWithLoadingDialog internal action{e.Message}"; }, e, true);
-                    // On an exception Hide runs here and again in finally, so one Show is
-                    // decremented twice; the counter is clamped at zero.
-                    Hide();
-                }
-                finally
-                {
-                    Hide();
-                }
+                action.Invoke();
+            }
+            catch (Exception e)
+            {
+                logger.Error(() => { return $"Error in StartTaskWithLoadingDialog internal action{e.Message}"; }, e, true);
+                // On an exception Hide runs here and again in finally, so one Show is
+                // decremented twice; the counter is clamped at zero.
+                Hide();
+            }
+            finally
+            {
+                Hide();
             }
         }
 
@@ -196,31 +192,37 @@ namespace MobileFramework.Engine.Service
 
         public void Hide(bool forceHide = false)
         {
-            // Deferred close; it also resets the counter to zero on the main thread, dropping any
-            // Show made after the close was scheduled.
+            // Deferred close; it is skipped on the main thread if a Show was made after the close
+            // was scheduled.
             var hideAction = new Action(() =>
             {
                 logger.Debug(() => { return $"Loading dialog is {(lastProgressOpened != null ? "OPENED" : "CLOSED")}, counter {progressOpenedCounter}, force {forceHide} => action close"; });
 
                 AppEngine.BeginInvokeOnMainThread(() =>
                 {
+                    IProgressDialog dialog;
+                    lock (syncLock)
+                    {
+                        if (progressOpenedCounter > 0) { return; }
+                        dialog = lastProgressOpened;
+                        lastProgressOpened = null;
+                        progressOpenedCounter = 0;
+                    }
+
                     try
                     {
-                        logger.Info(() => { return $"Last progress opened: isShowing = {lastProgressOpened?.IsShowing}"; });
+                        logger.Info(() => { return $"Last progress opened: isShowing = {dialog?.IsShowing}"; });
 
-                        lastProgressOpened?.Hide();
+                        dialog?.Hide();
                         logger.Info(() => { return $"Last progress hide"; });
 
-                        lastProgressOpened?.Dispose();
+                        dialog?.Dispose();
                         logger.Info(() => { return $"Last progress disposed"; });
                     }
                     catch (Exception e)
                     {
                         logger.Error(() => { return $"Exception in hide loaded dialog"; }, e, false);
                     }
-
-                    lastProgressOpened = null;
-                    progressOpenedCounter = 0;
                 });
             });
 
