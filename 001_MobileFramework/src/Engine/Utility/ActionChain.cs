@@ -183,7 +183,7 @@ namespace MobileFramework.Engine.Utility
                     ActionRemaining = -1;
                 }
             }
-            else
+            else if (Running)
             {
                 if (follow)
                 {
@@ -192,7 +192,7 @@ namespace MobileFramework.Engine.Utility
                 else
                 {
                     // Stopping finishes at once; in Async mode actions still running may report
-                    // later and call FollowUp again.
+                    // later, but they are only counted and do not call FollowUp again.
                     AllActionListCompleted();
                 }
             }
