@@ -14,6 +14,7 @@ namespace MobileFramework.Engine.Utility
             public readonly TimeSpan DelayOn;
             public readonly TimeSpan DelayOff;
             private readonly Action<bool> action;
+            private int generation;
             public bool Running { get; private set; }
             public bool Stopped { get; private set; }
 
@@ -50,6 +51,7 @@ namespace MobileFramework.Engine.Utility
             private void InternalDo()
             {
                 if (!Running) return;
+                int gen = generation;
                 if (Running)
                 {
                     action.Invoke(true);
@@ -58,13 +60,13 @@ namespace MobileFramework.Engine.Utility
                 {
                     // Stop takes effect at the next step, so at most one pending delay still fires
                     // after Stop without calling the action.
-                    if (Running)
+                    if (Running && gen == generation)
                     {
                         action.Invoke(false);
                     }
                     AppEngine.AsyncAction(DelayOff, () =>
                     {
-                        if (Running)
+                        if (Running && gen == generation)
                         {
                             InternalDo();
                         }
@@ -75,6 +77,7 @@ namespace MobileFramework.Engine.Utility
             public void Stop()
             {
                 Running = false;
+                generation++;
             }
         }
 
@@ -105,6 +108,7 @@ namespace MobileFramework.Engine.Utility
             private readonly Action<Repeater, int> action;
 
             private object locker = new object();
+            private int generation;
             private readonly CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
             [Obsolete()]
             public Repeater(int millisecond, Action<Repeater, int> action)
@@ -135,6 +139,8 @@ namespace MobileFramework.Engine.Utility
                 lock (locker)
                 {
                     IsRunning = false;
+                    generation++;
+                    IsDelayInProgress = false;
                 }
             }
             public void Cancel()
@@ -172,8 +178,17 @@ namespace MobileFramework.Engine.Utility
             private void InternalNextCycle()
             {
                 IsDelayInProgress = true;
+                int gen;
+                lock (locker)
+                {
+                    gen = generation;
+                }
                 AppEngine.AsyncAction(Delay, () =>
                 {
+                    lock (locker)
+                    {
+                        if (gen != generation) return;
+                    }
                     IsDelayInProgress = false;
                     InternalDo();
                 }, cancellationTokenSource.Token);
@@ -186,6 +201,7 @@ namespace MobileFramework.Engine.Utility
             public int Counter { get; private set; }
             public bool Running { get; private set; }
             private readonly Action<int> action;
+            private int generation;
 
             [Obsolete()]
             public Delayer(int millisecond, Action<int> action)
@@ -210,7 +226,9 @@ namespace MobileFramework.Engine.Utility
             {
                 // Waits first, so the action runs only after the first Delay, unlike Repeater.
                 if (!Running) return;
+                int gen = generation;
                 AppEngine.AsyncAction(Delay, () => {
+                    if (gen != generation) return;
                     // Counter starts at 1 for the first call and is not reset by DoStop.
                     Counter++;
                     if (Running)
@@ -227,6 +245,7 @@ namespace MobileFramework.Engine.Utility
             public void DoStop()
             {
                 Running = false;
+                generation++;
             }
         }
     }
