@@ -16,7 +16,7 @@ namespace MobileFramework.Http
         /// </summary>
         /// <param name="statusCode"></param>
         /// <param name="valid"></param>
-        public HttpEngineResponse(HttpStatusCode statusCode, bool valid = true) : this(statusCode, true, "")
+        public HttpEngineResponse(HttpStatusCode statusCode, bool valid = true) : this(statusCode, valid, "")
         {
         }
 
@@ -36,8 +36,9 @@ namespace MobileFramework.Http
         /// <param name="reason"></param>
         public HttpEngineResponse(HttpStatusCode statusCode, bool valid, string reason)
         {
-            // Status is left at 0 in this path; only the error DTO constructor fills it.
+            // Status mirrors the numeric status code, as in the error DTO constructor.
             StatusCode = statusCode;
+            Status = (int)statusCode;
             IsValid = valid;
             // Recorded from the status alone, independent of valid, and later drives the automatic
             // logout.
