@@ -61,6 +61,10 @@ namespace MobileFramework.Http
             // not leak to other requests.
             var handler = new HttpClientHandler { AllowAutoRedirect = true, MaxAutomaticRedirections = 3 };
             HttpClient = new HttpClient(handler);
+            // The client-wide timeout cannot change after the first send, so each request applies
+            // its own timeout through a cancellation token.
+            _defaultTimeout = HttpClient.Timeout;
+            HttpClient.Timeout = System.Threading.Timeout.InfiniteTimeSpan;
             // Zero or a negative value keeps the HttpClient default buffer limit.
             if (maxResponseContentBufferSize > 0)
                 HttpClient.MaxResponseContentBufferSize = maxResponseContentBufferSize;
@@ -97,6 +101,11 @@ namespace MobileFramework.Http
         /// Read-only prameters dictionary
         /// </summary>
         private readonly IDictionary<string, string> _parameters;
+
+        /// <summary>
+        /// Timeout used when none was set with ChangeTimeout
+        /// </summary>
+        private readonly TimeSpan _defaultTimeout;
 
         /// <summary>
         /// Aggiorna i timeout
@@ -327,6 +336,7 @@ namespace MobileFramework.Http
                 // correlates log lines; two requests in the same millisecond share it.
                 var ticket = NewTicket;
                 Task<HttpResponseMessage> httpWork = null;
+                System.Threading.CancellationTokenSource cts = null;
 
                 try
                 {
@@ -341,24 +351,24 @@ namespace MobileFramework.Http
                         encoding = Encoding.UTF8;
 
                     // timeout
-                    if (Timeout != null)
-                        HttpClient.Timeout = TimeSpan.FromSeconds(Timeout.Value);
+                    var timeout = Timeout != null ? TimeSpan.FromSeconds(Timeout.Value) : _defaultTimeout;
+                    cts = new System.Threading.CancellationTokenSource(timeout);
 
                     // This is logged before the body is traced, so the ticket groups the start
                     // line, the input and the output.
-                    Logger.Instance.Info(() => $"[{ticket}] Http {method} request (url='{_uri}', timeout {HttpClient.Timeout.TotalSeconds} seconds) starting....");
+                    Logger.Instance.Info(() => $"[{ticket}] Http {method} request (url='{_uri}', timeout {timeout.TotalSeconds} seconds) starting....");
 
                     // il metodo è GET
                     if (method == HttpDoMethodAsync.GET)
                     {
                         // The continuation callback runs on this worker thread, not on the UI
                         // thread.
-                        httpWork = HttpClient.GetAsync(_uri);
+                        httpWork = HttpClient.GetAsync(_uri, cts.Token);
                     }
                     // il metodo è DELETE
                     else if (method == HttpDoMethodAsync.DELETE)
                     {
-                        httpWork = HttpClient.DeleteAsync(_uri);
+                        httpWork = HttpClient.DeleteAsync(_uri, cts.Token);
                     }
                     else
                     {
@@ -371,13 +381,13 @@ namespace MobileFramework.Http
                         switch (method)
                         {
                             case HttpDoMethodAsync.POST:
-                                httpWork = HttpClient.PostAsync(_uri, content);
+                                httpWork = HttpClient.PostAsync(_uri, content, cts.Token);
                                 break;
                             case HttpDoMethodAsync.PUT:
-                                httpWork = HttpClient.PutAsync(_uri, content);
+                                httpWork = HttpClient.PutAsync(_uri, content, cts.Token);
                                 break;
                             case HttpDoMethodAsync.PATCH:
-                                httpWork = HttpClient.PatchAsync(_uri, content);
+                                httpWork = HttpClient.PatchAsync(_uri, content, cts.Token);
                                 break;
                         }
                     }
@@ -406,6 +416,7 @@ namespace MobileFramework.Http
                     // creo la invalid result
                     LastResult = new HttpEngineResponse<TResponse>(HttpStatusCode.ServiceUnavailable, $"Unhandled error: {ex.Message} ");
                 }
+                cts?.Dispose();
 
                 // Every failure is logged here, whether it came from the server or from an
                 // exception.
