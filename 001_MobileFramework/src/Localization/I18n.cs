@@ -118,7 +118,7 @@ namespace MobileFramework.Localization
         public static void UpdateLocalLocalizationCoordinate(Type type, bool useHistory = true)
         {
             LoadLocalizationCoordinate(type, null, useHistory);
-            Logger.Instance.Debug(() => { return "Changed local localization coordinate to {" + TranslateExtension.LocalLocalizationCoordinate.GetType().FullName + "}"; });
+            Logger.Instance.Debug(() => { return "Changed local localization coordinate to {" + TranslateExtension.LocalLocalizationCoordinate?.GetType().FullName + "}"; });
         }
 
         /// <summary>
