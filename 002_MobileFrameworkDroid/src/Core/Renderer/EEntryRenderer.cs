@@ -95,6 +95,11 @@ namespace MobileFramework.Droid.Core.Renderer
                     // set local vars
                     var designer = element.Designer;
 
+                    if (designer == null)
+                    {
+                        return;
+                    }
+
                     // check if has focus
                     if (ee.HasFocus)
                     {
