@@ -45,7 +45,7 @@ namespace MobileFramework.Droid.Core.Renderer
         protected override void OnElementChanged(ElementChangedEventArgs<Picker> e)
         {
             base.OnElementChanged(e);
-            if (Control != null)
+            if (Control != null && e.NewElement is EPicker)
             {
                 // Local vars
                 var element = e.NewElement as EPicker;
