@@ -68,7 +68,8 @@ namespace MobileFramework.Droid.Core.Renderer
             }
 
             // update bitmap
-            UpdateBitmap(e.OldElement);
+            if (e.NewElement != null)
+                UpdateBitmap(e.OldElement);
         }
         
         /// <summary>
