@@ -18,7 +18,7 @@ namespace MobileFramework.Droid.Forms.Renderer {
 			if(Control != null) {
 				var eEntry = e.NewElement as EDecimalEntry;
 				var editText = Control;
-				if(!eEntry.IsEnabled) if(eEntry.DisabledColor != Color.Default) editText.SetTextColor(eEntry.DisabledColor.ToAndroid());
+				if(eEntry != null && !eEntry.IsEnabled) if(eEntry.DisabledColor != Color.Default) editText.SetTextColor(eEntry.DisabledColor.ToAndroid());
 					else editText.SetTextColor(eEntry.TextColor.ToAndroid());
 
 				// Without the signed flag, a minus sign cannot be typed.
