@@ -16,7 +16,7 @@ namespace MobileFramework.Droid.Forms.Renderer {
 
 		protected override void OnElementChanged(ElementChangedEventArgs<Editor> e) {
 			base.OnElementChanged(e);
-			if(Control != null) {
+			if(Control != null && e.NewElement is EEditor) {
 				var eEditor = e.NewElement as EEditor;
 				var editText = Control;
 				if(!eEditor.IsEnabled) if(eEditor.DisabledColor != Color.Default) editText.SetTextColor(eEditor.DisabledColor.ToAndroid());
