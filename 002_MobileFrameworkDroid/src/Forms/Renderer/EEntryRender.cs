@@ -16,7 +16,7 @@ namespace MobileFramework.Droid.Forms.Renderer {
 
 		protected override void OnElementChanged(ElementChangedEventArgs<Entry> e) {
 			base.OnElementChanged(e);
-			if(Control != null) {
+			if(Control != null && e.NewElement is EEntry) {
 				var eEntry = e.NewElement as EEntry;
 				var editText = Control;
 				// When DisabledColor is Default, the disabled entry falls back to TextColor.
