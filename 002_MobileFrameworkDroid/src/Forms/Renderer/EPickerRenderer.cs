@@ -25,6 +25,7 @@ namespace MobileFramework.Droid.Forms.Renderer {
 			base.OnElementChanged(e);
 			if(Control != null) {
 				var ePicker = e.NewElement as EPicker;
+				if(ePicker == null) return;
 				var editText = Control;
 				if(!ePicker.IsEnabled) if(ePicker.DisabledColor != Color.Default) editText.SetTextColor(ePicker.DisabledColor.ToAndroid());
 					else editText.SetTextColor(ePicker.TextColor.ToAndroid());
