@@ -43,7 +43,8 @@ namespace MobileFramework.Droid.Forms.Renderer {
 				SetNativeControl(new Android.Widget.ImageView(Context));
 			}
 
-			UpdateBitmap(e.OldElement);
+			if(e.NewElement != null)
+				UpdateBitmap(e.OldElement);
 		}
 
 		protected override void OnElementPropertyChanged(object sender , System.ComponentModel.PropertyChangedEventArgs e) {
