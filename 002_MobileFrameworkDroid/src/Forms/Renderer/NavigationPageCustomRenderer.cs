@@ -179,7 +179,9 @@ namespace MobileFramework.Droid.Forms.Renderer {
         /// </summary>
         protected override void OnLayout(bool changed, int l, int t, int r, int b) {
             base.OnLayout(changed, l, t, r, b);
-            var value = (Android.Support.V7.Widget.Toolbar)toolbarManager.ToolbarFiled.GetValue(this);
+            var value = toolbarManager.ToolbarFiled.DeclaringType.IsInstanceOfType(this)
+                ? (Android.Support.V7.Widget.Toolbar)toolbarManager.ToolbarFiled.GetValue(this)
+                : null;
             toolbarManager.UpdateToolbarInstance(Element, value);
         }
 
