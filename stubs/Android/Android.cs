@@ -187,7 +187,7 @@ namespace Android.App
         }
     }
 
-    public enum PendingIntentFlags { OneShot = 1073741824 }
+    public enum PendingIntentFlags { Immutable = 67108864, OneShot = 1073741824 }
 
     public class PendingIntent
     {

@@ -92,9 +92,14 @@ namespace MobileFramework.Droid.Main
                 Intent resultIntent = ActivitySupport.Instance.MainActivityIntent(this);
                 resultIntent.AddFlags(ActivityFlags.ClearTop);
 
-                // Request code 0 with OneShot means all notifications share one pending intent,
-                // which can be used only once.
-                var resultPendingIntent = PendingIntent.GetActivity(this, 0, resultIntent, PendingIntentFlags.OneShot);
+                // A random request code gives each notification its own one-shot pending intent,
+                // and newer Android versions require an explicit mutability flag.
+                var pendingIntentFlags = PendingIntentFlags.OneShot;
+                if (OperatingSystemChecker.CheckSystemVersion(BuildVersion.M6))
+                {
+                    pendingIntentFlags |= PendingIntentFlags.Immutable;
+                }
+                var resultPendingIntent = PendingIntent.GetActivity(this, PushHelper.Instance.RandomId, resultIntent, pendingIntentFlags);
 
                 AndroidLogger.Instance.Info($"Dispatch to notification channel");
                 NotificationCompat.Builder builder = PushHelper.Instance.NotificationCompatBuilder(this, payload.ChannelId);
