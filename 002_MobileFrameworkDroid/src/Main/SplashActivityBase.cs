@@ -57,8 +57,8 @@ namespace MobileFramework.Droid.Main
         /// </summary>
         protected override void OnResume()
         {
-            // Starting the next activity in OnResume means every return to the splash launches the
-            // main activity again.
+            // The splash starts the next activity in OnResume and then finishes, so it is never
+            // returned to.
             base.OnResume();
 
             // estrae l'URL scheme (se questa activity è stata aperta dopo un OPEN URL da fuori) e in caso sia presente lo passa all'app prima di caricarla
@@ -78,6 +78,7 @@ namespace MobileFramework.Droid.Main
             intent.PutExtra("caller", (referrer != null) ? referrer.Host.ToString() : null);
 
             StartActivity(intent);
+            Finish();
         }
         /// <summary>
         /// Se viene gestita la rotazione dell'activity, viene sempre ricevuta l'evento di gestire la nuova configurazione
