@@ -698,10 +698,21 @@ namespace Android.Media
     public class MediaPlayer
     {
         string source;
-        public event EventHandler Prepared;
+        public event EventHandler Prepared, Completion;
+        public event EventHandler<ErrorEventArgs> Error;
         public void SetDataSource(Java.IO.FileDescriptor fd, long offset, long length) => source = fd.Path;
         public void Prepare() => Prepared?.Invoke(this, EventArgs.Empty);
-        public void Start() => Xamarin.Essentials.DeviceScreen.Output($"[sound] {Path.GetFileName(source)}");
+        public void Start()
+        {
+            Xamarin.Essentials.DeviceScreen.Output($"[sound] {Path.GetFileName(source)}");
+            Completion?.Invoke(this, EventArgs.Empty);
+        }
+        public void Release() => source = null;
+
+        public class ErrorEventArgs : EventArgs
+        {
+            public bool Handled { get; set; }
+        }
     }
 }
 

@@ -24,18 +24,34 @@ namespace MobileFramework.Droid.OnPlatform
             MobileFramework.Engine.AppEngine.AsyncAction(() =>
             {
                 MediaPlayer player = new MediaPlayer();
-
-                AssetFileDescriptor afd = context.Assets.OpenFd(fileName);
-
-                // Attached before Prepare so that the handler is already in place when the player
-                // becomes ready.
-                player.Prepared += (s, e) =>
+                try
                 {
-                    player.Start();
-                };
+                    AssetFileDescriptor afd = context.Assets.OpenFd(fileName);
 
-                player.SetDataSource(afd.FileDescriptor, afd.StartOffset, afd.Length);
-                player.Prepare();
+                    // Attached before Prepare so that the handler is already in place when the player
+                    // becomes ready.
+                    player.Prepared += (s, e) =>
+                    {
+                        player.Start();
+                    };
+                    player.Completion += (s, e) =>
+                    {
+                        player.Release();
+                    };
+                    player.Error += (s, e) =>
+                    {
+                        e.Handled = true;
+                        player.Release();
+                    };
+
+                    player.SetDataSource(afd.FileDescriptor, afd.StartOffset, afd.Length);
+                    player.Prepare();
+                }
+                catch
+                {
+                    player.Release();
+                    throw;
+                }
             });
         }
 
