@@ -297,6 +297,7 @@ namespace Android.Content
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddCategory(string category) { Categories.Add(category); return this; }
         public Intent PutExtra(string name, string value) { Extras[name] = value; return this; }
+        public Intent PutExtra(string name, Android.Net.Uri value) { Extras[name] = value; return this; }
         public string GetStringExtra(string name) => Extras.TryGetValue(name, out var v) ? v as string : null;
         public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
         public Intent SetType(string type) { Type = type; return this; }

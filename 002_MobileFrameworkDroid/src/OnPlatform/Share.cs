@@ -41,7 +41,7 @@ namespace MobileFramework.Droid.OnPlatform
             }
             var intent = new Intent(Intent.ActionSend);
             intent.SetType(mimeType);
-            intent.PutExtra(Intent.ExtraStream, "file://" + filePath);
+            intent.PutExtra(Intent.ExtraStream, global::Android.Net.Uri.Parse("file://" + filePath));
             intent.PutExtra(Intent.ExtraText, string.Empty);
             intent.PutExtra(Intent.ExtraSubject, string.Empty);
 
