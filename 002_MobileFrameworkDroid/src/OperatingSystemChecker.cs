@@ -21,7 +21,7 @@ namespace MobileFramework.Droid
 			return (int) Build.VERSION.SdkInt >= major;
 		}
 
-		public const BuildVersionCodes T = BuildVersionCodes.SV2;
+		public const BuildVersionCodes T = BuildVersionCodes.Tiramisu; // Android 13, API 33
 		public const BuildVersionCodes S = BuildVersionCodes.S;
 
 		public const BuildVersionCodes R = BuildVersionCodes.R; // Android 11, API 30 
