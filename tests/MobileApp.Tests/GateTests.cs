@@ -35,6 +35,15 @@ namespace MobileApp.Tests
             Assert.Contains(s.Store.Checks, c => c.WarehouseCode == "VR01" && c.TripNumber == "1001" && c.TrailerPlate == "XA123BC");
             s.Restart();
             s.Expect(row);
+
+            // A load more than a day away is told in hours, the whole day included.
+            load = DateTime.Now.AddHours(27);
+            trip.DayOffset = (load.Date - DateTime.Today).Days;
+            trip.LoadTime = load.ToString("HH:mm");
+            OpenGateCheck(s);
+            Fill(s, "Verona - Deposito Nord", "1001", "xa123bc");
+            s.Tap("button: Verifica accesso");
+            s.Answer("Carico previsto tra 26 ore", "1");
         }
 
         [Fact]

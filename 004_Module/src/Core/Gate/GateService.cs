@@ -83,7 +83,7 @@ namespace Module.Core.Gate
                     {
                         // Both components are passed. For example, 2 h 5 min gives h "2" and m
                         // "5". The format strings have no leading zeros.
-                        var h = time.ToString(@"%h");
+                        var h = ((int)time.TotalHours).ToString();
                         var m = time.ToString(@"%m");
                         DialogService.Instance.Alert(title, I18n.TranslateFormat("MESSAGE_DRIVER_EXPECTED_LOAD_TIME_HOURS", h, m));
                     }
