@@ -45,7 +45,7 @@ namespace Module.Database.EntityService
             {
                 WarehouseCode = data.WarehouseCode.Trim(), 
                 WarehouseDescription = data.WarehouseDescription?.Trim(), 
-                TrailerPlate = data.TrailerPlate.Trim(), 
+                TrailerPlate = data.TrailerPlate?.Trim(), 
                 TruckPlate = data.TruckPlate?.Trim(),
                 TripNumber = data.TripNumber?.Trim(), 
                 TripDate = data.TripDate, 
