@@ -214,7 +214,7 @@ namespace MobileFramework.DataContainer
             // An empty or null filter is replaced with a new T; any other filter is kept and must
             // be castable to T at the return.
             if (filter == null || filter.GetType() == typeof(EmptyContainerFilter))
-                filter = (T)new T();
+                filter = new T();
             if (Take.HasValue)
             {
                 // Take of 0 or less is ignored, leaving the filter's own Take, which is 99999 for
@@ -255,7 +255,7 @@ namespace MobileFramework.DataContainer
             where T : IContainerFilter, new()
         {
             if (filter == null || filter.GetType() == typeof(EmptyContainerFilter))
-                filter = (T)new T();
+                filter = new T();
             if (filter is IPageableInputDTO sortable)
             {
                 logger.Debug(() => "Applied SORT on container filter");
@@ -274,7 +274,7 @@ namespace MobileFramework.DataContainer
             where T : IContainerFilter, new()
         {
             if (filter == null || filter.GetType() == typeof(EmptyContainerFilter))
-                filter = (T)new T();
+                filter = new T();
             if (filter is IPageableInputDTO sortable)
             {
                 // With no sort arguments the filter's existing sort is kept.

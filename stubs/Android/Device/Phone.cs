@@ -215,7 +215,7 @@ namespace Device
         static IEnumerable<Element> Children(Element e)
         {
             var children = ((IElementController)e).LogicalChildren.Where(c => !(c is Page));
-            return e is Grid ? children.OrderBy(c => Grid.GetRow((BindableObject)c)).ThenBy(c => Grid.GetColumn((BindableObject)c)) : children;
+            return e is Grid ? children.OrderBy(c => Grid.GetRow(c)).ThenBy(c => Grid.GetColumn(c)) : children;
         }
 
         static IEnumerable<string> Texts(Element e)

@@ -69,7 +69,7 @@ namespace MobileFramework.Configuration.Design
         /// </summary>
         [JsonIgnore, IgnoreDataMember]
         public Thickness? ConvertedMargin => 
-            (MarginLeft == null && MarginTop == null && MarginRight == null && MarginBottom == null) ? (Thickness?)null
+            (MarginLeft == null && MarginTop == null && MarginRight == null && MarginBottom == null) ? null
                 : new Thickness(MarginLeft ?? 0, MarginTop ?? 0, MarginRight ?? 0, MarginBottom ?? 0);
 
         [DataMember]

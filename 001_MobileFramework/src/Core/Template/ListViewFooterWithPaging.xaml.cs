@@ -64,35 +64,35 @@ namespace MobileFramework.Core.Template
         /// <summary>
         /// Changing any default glyph changes every footer that does not set its own.
         /// </summary>
-        public static BindableProperty GlyphFirstPageProperty = BindableProperty.Create(nameof(GlyphFirstPage), typeof(string), typeof(ListViewFooterWithPaging), (string)"\uDB81\uDF93", BindingMode.TwoWay);
+        public static BindableProperty GlyphFirstPageProperty = BindableProperty.Create(nameof(GlyphFirstPage), typeof(string), typeof(ListViewFooterWithPaging), "\uDB81\uDF93", BindingMode.TwoWay);
         public string GlyphFirstPage
         {
             get { return (string)GetValue(GlyphFirstPageProperty); }
             set { SetValue(GlyphFirstPageProperty, value); }
         }
 
-        public static BindableProperty GlyphBeforePageProperty = BindableProperty.Create(nameof(GlyphBeforePage), typeof(string), typeof(ListViewFooterWithPaging), (string)"\uDB80\uDC4D", BindingMode.TwoWay);
+        public static BindableProperty GlyphBeforePageProperty = BindableProperty.Create(nameof(GlyphBeforePage), typeof(string), typeof(ListViewFooterWithPaging), "\uDB80\uDC4D", BindingMode.TwoWay);
         public string GlyphBeforePage
         {
             get { return (string)GetValue(GlyphBeforePageProperty); }
             set { SetValue(GlyphBeforePageProperty, value); }
         }
 
-        public static BindableProperty GlyphNextPageProperty = BindableProperty.Create(nameof(GlyphNextPage), typeof(string), typeof(ListViewFooterWithPaging), (string)"\uDB80\uDC54", BindingMode.TwoWay);
+        public static BindableProperty GlyphNextPageProperty = BindableProperty.Create(nameof(GlyphNextPage), typeof(string), typeof(ListViewFooterWithPaging), "\uDB80\uDC54", BindingMode.TwoWay);
         public string GlyphNextPage
         {
             get { return (string)GetValue(GlyphNextPageProperty); }
             set { SetValue(GlyphNextPageProperty, value); }
         }
 
-        public static BindableProperty GlyphLastPageProperty = BindableProperty.Create(nameof(GlyphLastPage), typeof(string), typeof(ListViewFooterWithPaging), (string)"\uDB81\uDF94", BindingMode.TwoWay);
+        public static BindableProperty GlyphLastPageProperty = BindableProperty.Create(nameof(GlyphLastPage), typeof(string), typeof(ListViewFooterWithPaging), "\uDB81\uDF94", BindingMode.TwoWay);
         public string GlyphLastPage
         {
             get { return (string)GetValue(GlyphLastPageProperty); }
             set { SetValue(GlyphLastPageProperty, value); }
         }
 
-        public static BindableProperty GlyphRefreshPageProperty = BindableProperty.Create(nameof(GlyphRefreshPage), typeof(string), typeof(ListViewFooterWithPaging), (string)"\uDB81\uDC50", BindingMode.TwoWay);
+        public static BindableProperty GlyphRefreshPageProperty = BindableProperty.Create(nameof(GlyphRefreshPage), typeof(string), typeof(ListViewFooterWithPaging), "\uDB81\uDC50", BindingMode.TwoWay);
         public string GlyphRefreshPage
         {
             get { return (string)GetValue(GlyphRefreshPageProperty); }

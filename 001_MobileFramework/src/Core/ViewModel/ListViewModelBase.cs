@@ -242,47 +242,47 @@ namespace MobileFramework.Core.ViewModel
         /// </summary>
         public int CurrentPage
         {
-            get => BindingGet((int)1);
+            get => BindingGet(1);
             set => BindingSet(value);
         }
         public int PageSize
         {
-            get => BindingGet((int)10);
+            get => BindingGet(10);
             set => BindingSet(value);
         }
         public int Pages
         {
-            get => BindingGet((int)0);
+            get => BindingGet(0);
             set => BindingSet(value);
         }
         public int CurrentPageElement
         {
-            get => BindingGet((int)0);
+            get => BindingGet(0);
             set => BindingSet(value);
         }
         public int CurrentPageFirstElement
         {
-            get => BindingGet((int)0);
+            get => BindingGet(0);
             set => BindingSet(value);
         }
         public int CurrentPageLastElement
         {
-            get => BindingGet((int)0);
+            get => BindingGet(0);
             set => BindingSet(value);
         }
         public int CurrentTotalElement
         {
-            get => BindingGet((int)0);
+            get => BindingGet(0);
             set => BindingSet(value);
         }
         public bool IsPullToRefreshEnabled
         {
-            get => BindingGet((bool)false);
+            get => BindingGet(false);
             set => BindingSet(value);
         }
         public bool IsRefreshing
         {
-            get => BindingGet((bool)false);
+            get => BindingGet(false);
             set => BindingSet(value);
         }
 
@@ -307,7 +307,7 @@ namespace MobileFramework.Core.ViewModel
         nameof(RefreshCommand));
         public bool ShowToast
         {
-            get => BindingGet((bool)true);
+            get => BindingGet(true);
             set => BindingSet(value);
         }
 

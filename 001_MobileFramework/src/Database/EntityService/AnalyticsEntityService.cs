@@ -31,7 +31,7 @@ namespace MobileFramework.Database.EntityService
         /// </summary>
         public void IncrementErrorCount(long timekey, bool saveChanges = true)
         {
-            var row = this.FindByKey((object)timekey);
+            var row = this.FindByKey(timekey);
             if (row == null) return;
 
             row.ErrorCount++;

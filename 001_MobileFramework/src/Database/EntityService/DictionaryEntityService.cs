@@ -76,7 +76,7 @@ namespace MobileFramework.Database.EntityService
         {
             if (!value.HasValue) value = DateTime.Now;
 
-            UpdateOrInsert((object)key, () =>
+            UpdateOrInsert(key, () =>
             {
                 return new DictionaryEntity(key, value.Value, "last.update");
             });
@@ -84,7 +84,7 @@ namespace MobileFramework.Database.EntityService
 
         public DateTime? GetLastUpdate(string key)
         {
-            var row = FindByKey((object)key);
+            var row = FindByKey(key);
             // Null when the key is missing; a key written with another type gives
             // DateTime.MinValue.
             return row?.DateTimeValue;

@@ -26,7 +26,7 @@ namespace MobileFramework.Database.SQLite
         {
         }
 
-        public SQLiteManager() : this((string)null, (string)null)
+        public SQLiteManager() : this((string)null, null)
         {
         }
 

@@ -374,8 +374,8 @@ namespace MobileFramework.Engine.Analytics
 				{
 					Width = Convert.ToInt32(dinfo.Width),
 					Height = Convert.ToInt32(dinfo.Height),
-					Xdpi = display.Xdpi > 0 ? display.Xdpi : (double?)null,
-					Ydpi = display.Ydpi > 0 ? display.Ydpi : (double?)null,
+					Xdpi = display.Xdpi > 0 ? display.Xdpi : null,
+					Ydpi = display.Ydpi > 0 ? display.Ydpi : null,
 					Scale = dinfo.Density
 				}
 			};

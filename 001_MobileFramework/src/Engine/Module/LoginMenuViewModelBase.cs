@@ -126,7 +126,7 @@ namespace MobileFramework.Engine.Module
             // The password is masked again before the login runs.
             IsPassword = true;
             appEngine.AuthService.DoLogin(this, (String message) => {
-                DialogService.Instance.Alert(((Page)Page).Title, message,
+                DialogService.Instance.Alert(Page.Title, message,
                     I18n.Translate("BUTTON_CLOSE"), null, TimeSpan.FromSeconds(5));
             }, true);
         });

@@ -69,7 +69,7 @@ namespace MobileFramework.Engine.Module
 			{
 				if (defaultValue != null)
 				{
-					optionsMap[key] = (object)defaultValue;
+					optionsMap[key] = defaultValue;
 				}
 				return defaultValue;
 			}

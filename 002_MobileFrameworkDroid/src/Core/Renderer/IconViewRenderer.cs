@@ -100,7 +100,7 @@ namespace MobileFramework.Droid.Core.Renderer
                 var s = ResourceManager.GetDrawable(Context, Element.Source).Mutate();
 
                 s.SetColorFilter(new LightingColorFilter((int)Element.Foreground.ToAndroid(), (int)Element.Foreground.ToAndroid()));
-                s.Alpha = (int)Element.Foreground.ToAndroid().A;
+                s.Alpha = Element.Foreground.ToAndroid().A;
 
                 // Assign drawer
                 Control.SetImageDrawable(s);

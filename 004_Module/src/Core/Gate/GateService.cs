@@ -97,7 +97,7 @@ namespace Module.Core.Gate
     {
         public GateServiceDescriptor()
         {
-            this.Service = () => (IAppModule)new GateService();
+            this.Service = () => new GateService();
             this.Name = GateService.NAME;
             this.Picture = () => new PictureFont(FontFamily.MaterialDesignIcons, "\uDB83\uDE86");
         }
