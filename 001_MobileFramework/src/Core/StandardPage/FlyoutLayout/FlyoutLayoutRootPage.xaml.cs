@@ -48,7 +48,7 @@ namespace MobileFramework.Core.StandardPage.FlyoutLayout
 
             if (AppPlatform.Android)
             {
-                workaroundLollipop = !DeviceService.Instance.Check.CheckSystemVersion(23);
+                workaroundLollipop = !DeviceService.Instance.Check.CheckSystemVersion((int)Design.Xamarin.BuildVersion.M6);
                 MobileFramework.Log.Logger.Instance.Warn(() => "Set workaround Lollipop = true");
             }
 
