@@ -3,7 +3,7 @@
 namespace MobileFramework.Droid
 {
 	/// <summary>
-	/// The two generated ids the code reads that neither designer file above holds (a real Android build
+	/// The two generated ids the code reads that the other designer files do not hold (a real Android build
 	/// regenerates all of them from the libraries' resources).
 	/// </summary>
 	public partial class Resource
