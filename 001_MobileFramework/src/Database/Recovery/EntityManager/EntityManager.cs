@@ -109,12 +109,12 @@ namespace MobileFramework.Database.Recovery.EntityManager
         }
 
         public void UpdateOrInsert(E item, Action<int, bool> follow = null, Action<Exception, bool> onError = null) =>
-            InnerUpdateOrInsert(item, false, follow, onError);
+            InnerUpdateOrInsert(item, follow, onError);
 
         public void UpdateOrInsertAsync(E item, Action<int, bool> follow = null, Action<Exception, bool> onError = null) =>
-            Task.Run(() => InnerUpdateOrInsert(item, false, follow, onError));
+            Task.Run(() => InnerUpdateOrInsert(item, follow, onError));
 
-        private void InnerUpdateOrInsert(E item, bool async, Action<int, bool> follow = null, Action<Exception, bool> onError = null)
+        private void InnerUpdateOrInsert(E item, Action<int, bool> follow = null, Action<Exception, bool> onError = null)
         {
             // Set inside the continuation and read after the update has been waited on.
             bool updated = false;
@@ -136,16 +136,14 @@ namespace MobileFramework.Database.Recovery.EntityManager
                         updated = true;
                     }
                 });
-                if (!async)
-                    r.Wait();
+                r.Wait();
                 if (r.Exception != null)
                     error(r.Exception, !updated);
                 if (updated)
                     return;
                 item.Insert = DateTimeUTC.Now.Value;
                 r = Database.InsertAsync(item).ContinueWith(t => follow?.Invoke(t.Result, false));
-                if (!async)
-                    r.Wait();
+                r.Wait();
                 if (r.Exception != null)
                     error(r.Exception, !updated);
             }
