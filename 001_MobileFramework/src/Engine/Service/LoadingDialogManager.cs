@@ -39,13 +39,11 @@ namespace MobileFramework.Engine.Service
 
         public void StartTasksWithWaiting(IList<Task> tasks, string message = null, bool interaction = false, System.Drawing.Color? backgroundcolor = null, System.Drawing.Color? foregroundColor = null)
         {
-            Task parent = null;
-
             // The dialog is closed by Hide once the counter is back to zero.
             Show(message, interaction, backgroundcolor, foregroundColor);
             try
             {
-                parent = Task.WhenAll(tasks).ContinueWith(x =>
+                Task.WhenAll(tasks).ContinueWith(x =>
                     {
                         Hide();
                     });
@@ -54,13 +52,6 @@ namespace MobileFramework.Engine.Service
             {
                 logger.Error(() => { return $"Error in StartTaskWithLoadingDialog internal task list{e.Message}"; }, e, true);
                 Hide();
-            }
-
-            // Task.WhenAll and ContinueWith return tasks that are already scheduled, so Start is
-            // called only on a task that has not been scheduled yet.
-            if (parent?.Status == TaskStatus.Created)
-            {
-                parent.Start();
             }
         }
 
@@ -206,7 +197,6 @@ namespace MobileFramework.Engine.Service
                         if (progressOpenedCounter > 0) { return; }
                         dialog = lastProgressOpened;
                         lastProgressOpened = null;
-                        progressOpenedCounter = 0;
                     }
 
                     try
