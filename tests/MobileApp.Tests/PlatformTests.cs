@@ -1,7 +1,12 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using MobileFramework.DataContainer;
 using MobileFramework.Engine.Service;
+using MobileFramework.Engine.Utility;
+using MobileFramework.Droid.OnPlatform;
+using MobileFramework.OnPlatform;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -9,8 +14,8 @@ using Xunit;
 namespace MobileApp.Tests
 {
     /// <summary>
-    /// The Android head's platform services and the framework's sounds where a job rests on them and no other test
-    /// reaches them. (The other
+    /// The Android head's platform services, and the framework's sounds and containers, where a job rests on them
+    /// and no other test reaches them. (The other
     /// tests run the phone in its default en_US; databases in the data folder, app settings, share: see their tests.)
     /// </summary>
     public class PlatformTests
@@ -34,13 +39,11 @@ namespace MobileApp.Tests
             DeviceScreen.Output = played.Add;
             try
             {
-                // in this process, on a thread of its own as the phone's main thread
-                bool found = Task.Factory.StartNew(() =>
+                bool found = InTheApp(() =>
                 {
-                    Forms.Init(null, null);
                     var beep = SoundService.Instance.Beep;
                     return beep.Bell() & beep.Call() & beep.Scanner() & beep.Tone();
-                }, TaskCreationOptions.LongRunning).Result;
+                });
                 Assert.True(found);
                 Assert.Equal(4, played.Count(l => l.StartsWith("[sound] WAV")));
             }
@@ -49,5 +52,42 @@ namespace MobileApp.Tests
                 DeviceScreen.Output = screen;
             }
         }
+
+        /// <summary>The chain that loads a container (as the gate page loads its warehouses) sees it as its loader left it.</summary>
+        [Fact]
+        public void AContainersLoaderChainSeesItReadyOrInError()
+        {
+            var seen = InTheApp(() => new[] { new Warehouses(), new Warehouses { Error = "Server non raggiungibile" } }.Select(warehouses =>
+            {
+                string status = null;
+                var chain = new ActionChain { UseProgress = false };
+                chain.AddAction(warehouses.LoaderAction());
+                chain.StartActionSequence(ActionChainLaunchMode.Syncro, _ => status = warehouses.Status + " " + warehouses.LastError);
+                return status;
+            }).ToList());
+            Assert.Equal(new[] { "Ready ", "Error Server non raggiungibile" }, seen);
+        }
+
+        /// <summary>A container whose loader answers at once: its data, or the error it is given.</summary>
+        class Warehouses : DataContainerBase<string>
+        {
+            public string Error;
+            public Warehouses() => FlushOnChangeUser = false;
+            protected override Action<ActionChainController, IContainerFilter> LoaderActionController => (controller, filter) =>
+            {
+                if (Error == null) ActionCompleted(controller, "VR01");
+                else ActionCompletedWithError(controller, Error);
+            };
+        }
+
+        /// <summary>Runs the framework code in this process, on a thread of its own as the phone's main thread.</summary>
+        static T InTheApp<T>(Func<T> run) => Task.Factory.StartNew(() =>
+        {
+            Forms.Init(null, null);
+            // as the app head registers them
+            DependencyService.Register<ILogService, LogService>();
+            DependencyService.Register<IPlatformHelper, MobileFramework.Droid.OnPlatform.PlatformHelper>();
+            return run();
+        }, TaskCreationOptions.LongRunning).Result;
     }
 }

@@ -186,10 +186,10 @@ namespace MobileFramework.DataContainer
         /// <param name="controller">Loader controller sequence</param>
         public void ActionCompleted(ActionChainController controller)
         {
-            // Status is set after the controller is notified, so chain callbacks that run during
-            // that call still see the old status.
-            controller.ActionCompleted();
+            // Status is set before the controller is notified, so chain callbacks that run during
+            // that call see it Ready.
             Status = ContainerStatus.Ready;
+            controller.ActionCompleted();
         }
 
         /// <summary>
@@ -199,11 +199,11 @@ namespace MobileFramework.DataContainer
         /// <param name="message">Error message</param>
         public void ActionCompletedWithError(ActionChainController controller, string message)
         {
-            // LastError and Status are set after the controller is notified.
+            // LastError and Status are set before the controller is notified.
             logger.Error(() => "'" + GetType().Name + "' loader error: " + message);
-            controller.ActionCompletedWithError(message);
             LastError = message;
             Status = ContainerStatus.Error;
+            controller.ActionCompletedWithError(message);
         }
 
         /// <summary>
