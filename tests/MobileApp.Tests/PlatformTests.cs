@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using MobileFramework.Core.StandardPage;
 using MobileFramework.DataContainer;
 using MobileFramework.Engine.Service;
 using MobileFramework.Engine.Utility;
 using MobileFramework.Droid.OnPlatform;
+using MobileFramework.Localization;
 using MobileFramework.OnPlatform;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -14,7 +16,7 @@ using Xunit;
 namespace MobileApp.Tests
 {
     /// <summary>
-    /// The Android head's platform services, and the framework's sounds and containers, where a job rests on them
+    /// The Android head's platform services, and the framework's sounds, containers and texts, where a job rests on them
     /// and no other test reaches them. (The other
     /// tests run the phone in its default en_US; databases in the data folder, app settings, share: see their tests.)
     /// </summary>
@@ -66,6 +68,14 @@ namespace MobileApp.Tests
                 return status;
             }).ToList());
             Assert.Equal(new[] { "Ready ", "Error Server non raggiungibile" }, seen);
+        }
+
+        /// <summary>Two page types of one assembly each get their own texts' coordinate, also the second time.</summary>
+        [Fact]
+        public void EachPageTypeOfAnAssemblyKeepsItsOwnLocalization()
+        {
+            foreach (var page in new[] { typeof(AppInformationPage), typeof(NotImplemented), typeof(AppInformationPage) })
+                Assert.Equal(page.FullName, I18n.LoadLocalizationCoordinate(page).ResourceId);
         }
 
         /// <summary>A container whose loader answers at once: its data, or the error it is given.</summary>

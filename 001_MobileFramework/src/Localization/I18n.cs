@@ -81,9 +81,9 @@ namespace MobileFramework.Localization
         }
 
         /// <summary>
-        /// The history key is the assembly's simple name. Two types from one assembly therefore
-        /// share the first coordinate built, even though their ResourceId (type.FullName) differs.
-        /// A null type clears the active coordinate and returns null.
+        /// The history key is the type's full name and the assembly's simple name, the coordinate's
+        /// UniqueId, so each type keeps its own coordinate. A null type clears the active
+        /// coordinate and returns null.
         /// </summary>
         public static ILocalizationCoordinate LoadLocalizationCoordinate(Type type, Assembly resourceAssembly = null, bool useHistory = true)
         {
@@ -98,7 +98,7 @@ namespace MobileFramework.Localization
 
             if (useHistory)
             {
-                var _key = resourceAssembly.GetName().Name;
+                var _key = type.FullName + ", " + resourceAssembly.GetName().Name;
                 if (TranslateExtension.LocalizationCoordinateDictionary.ContainsKey(_key))
                     TranslateExtension.LocalLocalizationCoordinate = TranslateExtension.LocalizationCoordinateDictionary[_key];
                 else
@@ -177,8 +177,8 @@ namespace MobileFramework.Localization
     }
 
     /// <summary>
-    /// UniqueId is the assembly's simple name, not the resource id, so coordinates from one
-    /// assembly share one history key.
+    /// UniqueId is the resource id and the assembly's simple name, so coordinates from one
+    /// assembly keep their own history keys.
     /// </summary>
     public class LocalizationCoordinate : ILocalizationCoordinate
     {
@@ -187,7 +187,7 @@ namespace MobileFramework.Localization
             ResourceId = resourceId;
             ResourceAssembly = resourceAssembly;
             ResourceManager = new ResourceManager(ResourceId, resourceAssembly);
-            UniqueId = ResourceAssembly.GetName().Name;
+            UniqueId = ResourceId + ", " + ResourceAssembly.GetName().Name;
         }
 
         /// <summary>
@@ -199,7 +199,7 @@ namespace MobileFramework.Localization
             ResourceId = type.FullName;
             ResourceAssembly = resourceAssembly ?? type.GetTypeInfo().Assembly;
             ResourceManager = new ResourceManager(ResourceId, ResourceAssembly);
-            UniqueId = ResourceAssembly.GetName().Name;
+            UniqueId = ResourceId + ", " + ResourceAssembly.GetName().Name;
         }
 
         public string ResourceId { get; private set; }
